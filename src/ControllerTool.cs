@@ -1,5 +1,4 @@
 using UnityEngine;
-using DynamicWater.Ultilities;
 
 
 public class ControllerTool : MonoBehaviour {
