@@ -829,7 +829,7 @@ public class ui_resultado : MonoBehaviour
 	private void go_to_main_menu()
 	{
 		// An ad is requested before the scene changes on every exit to the menu.
-		AdTool.Instance.ShowAdAndVideo(AdTool.AdShowType.MissionOver);
+		AdTool.Instance.ShowAdAndVideo(AdTool.AdShowType.MissionOver, -1);
 		if (DeadHunter.MODE_TEST_LOCALMISSION)
 		{
 			DeadHunter.MODE_TEST_LOCALMISSION = false;

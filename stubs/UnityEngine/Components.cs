@@ -40,6 +40,7 @@ namespace UnityEngine
 	public partial class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
+		public float orthographicSize = 5f;
 		public RenderTexture targetTexture;
 		public static Camera main => Object.FindObjectOfType<Camera>();
 	}

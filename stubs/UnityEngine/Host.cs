@@ -117,7 +117,7 @@ namespace UnityEngine
 			}
 
 			foreach (Coroutine c in coroutines.ToArray())
-				if (!c.done && c.owner && c.owner.gameObject.activeInHierarchy && c.Ready()) Advance(c);
+				if (!c.done && c.waitFrame < frameCount && c.owner && c.owner.gameObject.activeInHierarchy && c.Ready()) Advance(c);
 			coroutines.RemoveAll(c => c.done || !c.owner);
 
 			foreach (MonoBehaviour m in LiveBehaviours())
@@ -314,6 +314,7 @@ namespace UnityEngine
 				if (top.Current is IEnumerator nested) { c.stack.Push(nested); continue; }
 				c.waiting = top.Current;
 				c.waitStart = time;
+				c.waitFrame = frameCount;
 				return;
 			}
 		}
@@ -336,6 +337,7 @@ namespace UnityEngine
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waiting;
 		internal double waitStart;
+		internal int waitFrame;
 		internal bool done;
 
 		internal bool Stop() { done = true; return true; }

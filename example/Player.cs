@@ -1,0 +1,95 @@
+// Runs the steps of the example on a screen and prints what the player would see.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Example
+{
+	public static class Player
+	{
+		public static MonoBehaviour Play(string script, string[] steps, TextWriter output)
+		{
+			Scenes.Start();
+			MonoBehaviour screen = null;
+			foreach (string step in steps)
+			{
+				if (step.StartsWith("pref:") || step.StartsWith("set:")) { Do(null, step, output); continue; }
+				if (ReferenceEquals(screen, null)) screen = Scenes.Build(script);
+				output.WriteLine("> " + step);
+				Do(screen, step, output);
+			}
+			if (ReferenceEquals(screen, null)) screen = Scenes.Build(script);
+			Host.Step();
+			output.WriteLine("level: " + Application.loadedLevelName);
+			output.WriteLine("screen:");
+			output.Write(Scenes.Dump());
+			output.WriteLine("prefs:");
+			foreach (var p in PlayerPrefs.All) output.WriteLine("  " + p.Key + " = " + p.Value);
+			return screen;
+		}
+
+		public static void Do(MonoBehaviour screen, string step, TextWriter output)
+		{
+			int colon = step.IndexOf(':');
+			string head = colon < 0 ? step : step.Substring(0, colon), arg = colon < 0 ? null : step.Substring(colon + 1);
+			switch (head)
+			{
+				case "wait": Host.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+				case "click": Host.PressKey(KeyCode.Mouse0); Host.Step(); break;
+				case "show": output.Write(Scenes.Dump()); break;
+				case "pref": Pref(arg); break;
+				case "set": Set(arg); break;
+				default: screen.SendMessage(head, arg); break;
+			}
+		}
+
+		static void Pref(string arg)
+		{
+			string key = arg.Substring(0, arg.IndexOf('=')), value = arg.Substring(arg.IndexOf('=') + 1);
+			if (int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) PlayerPrefs.SetInt(key, i);
+			else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) PlayerPrefs.SetFloat(key, f);
+			else PlayerPrefs.SetString(key, value);
+		}
+
+		// set:Class.member=VALUE on a static field or property of the game (or of a stand-in).
+		public static void Set(string arg)
+		{
+			string target = arg.Substring(0, arg.IndexOf('=')), value = arg.Substring(arg.IndexOf('=') + 1);
+			string typeName = target.Substring(0, target.LastIndexOf('.')), member = target.Substring(target.LastIndexOf('.') + 1);
+			Type type = new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly }.Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null)
+				?? throw new ArgumentException("no class " + typeName);
+			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			FieldInfo field = type.GetField(member, flags);
+			PropertyInfo prop = field == null ? type.GetProperty(member, flags) : null;
+			if (field == null && prop == null) throw new ArgumentException("no static " + target);
+			Type t = field?.FieldType ?? prop.PropertyType;
+			object v = Convert(value, t);
+			if (field != null) field.SetValue(null, v); else prop.SetValue(null, v);
+		}
+
+		static object Convert(string value, Type t)
+		{
+			if (t == typeof(string)) return value;
+			if (t == typeof(bool)) return value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
+			if (t.IsEnum) return Enum.Parse(t, value);
+			if (t.IsArray)
+			{
+				string[] parts = value.Length == 0 ? new string[0] : value.Split(',');
+				Array a = Array.CreateInstance(t.GetElementType(), parts.Length);
+				for (int i = 0; i < parts.Length; i++) a.SetValue(Convert(parts[i], t.GetElementType()), i);
+				return a;
+			}
+			if (t.IsGenericType && typeof(IList).IsAssignableFrom(t))
+			{
+				var list = (IList)Activator.CreateInstance(t);
+				foreach (string p in value.Length == 0 ? new string[0] : value.Split(',')) list.Add(Convert(p, t.GetGenericArguments()[0]));
+				return list;
+			}
+			return System.Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+		}
+	}
+}

@@ -1,0 +1,19 @@
+// The example: plays the engine's part for one screen. dotnet run --project example -- <Script> [step ...]
+using System;
+
+namespace Example
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			if (args.Length == 0)
+			{
+				Console.WriteLine("usage: <Script> [Method[:arg] | wait:S | click | show | pref:KEY=VALUE | set:Class.field=VALUE] ...");
+				return 2;
+			}
+			Player.Play(args[0], args[1..], Console.Out);
+			return 0;
+		}
+	}
+}
