@@ -40,11 +40,12 @@ public class HeartsControl : MonoBehaviour {
 			int lasttime = PlayerPrefs.GetInt("heart_last_time");
 			int gained = (now - lasttime) / period;
 			if(gained > 0){
-				lasttime += gained * period;
-				PlayerPrefs.SetInt("heart_last_time", lasttime);
+				PlayerPrefs.SetInt("heart_last_time", lasttime + gained * period);
 				update_hearts(Mathf.Min(actual_hearts + gained, maxHearts));
 			}
-			int left = period - (now - lasttime);
+		}
+		if(actual_hearts < maxHearts){
+			int left = period - (now - PlayerPrefs.GetInt("heart_last_time"));
 			timer_text.text = (left / 60) + ":" + (left % 60).ToString("00");
 		}else{
 			timer_text.text = LoadLanguage.gettext("FULL");
