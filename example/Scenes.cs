@@ -156,6 +156,20 @@ namespace Example
 			if (c is Behaviour b && !b.enabled) details.Add("disabled");
 			object text = c.GetType().GetProperty("text")?.GetValue(c) ?? c.GetType().GetField("text")?.GetValue(c);
 			if (text is string str) details.Add("\"" + str + "\"");
+			if (c is tk2dBaseSprite sprite)
+			{
+				if (sprite.spriteName != null) details.Add("sprite=" + sprite.spriteName);
+				if (sprite.color != Color.white) details.Add("color=" + sprite.color);
+				if (sprite.scale != Vector3.one) details.Add("scale=" + sprite.scale);
+			}
+			if (c is UnityEngine.UI.Image image)
+			{
+				if (image.sprite != null) details.Add("sprite=" + image.sprite.name);
+				if (image.color != Color.white) details.Add("color=" + image.color);
+				if (image.fillAmount != 1f) details.Add("fill=" + image.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
+			}
+			object value = c.GetType().GetProperty("Value")?.GetValue(c);
+			if (value is float f) details.Add("value=" + f.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			return details.Count > 0 ? s + " " + string.Join(" ", details) : s;
 		}
 	}

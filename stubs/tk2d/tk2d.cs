@@ -22,6 +22,9 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
 	public void SetSprite(string spriteName) { spriteId = GetSpriteIdByName(spriteName); }
+
+	// Host side (the example's printout): the name of the sprite shown, null before one was asked for by name.
+	public string spriteName { get { foreach (var kv in ids) if (kv.Value == spriteId) return kv.Key; return null; } }
 }
 
 public class tk2dSprite : tk2dBaseSprite
