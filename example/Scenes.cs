@@ -124,7 +124,9 @@ namespace Example
 			}
 			if (t.IsClass && t.IsSerializable && depth < 3)
 			{
-				object data = Activator.CreateInstance(t, true);
+				// As Unity does, a class without a constructor that takes nothing is made without running one.
+				object data = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null
+					? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 				Fill(data, owner, depth + 1);
 				return data;
 			}

@@ -222,8 +222,8 @@ public sealed class AdTool : MonoBehaviour
 				if (moneyControl != null) {
 						moneyControl.sumacoins (goldCount, true);
 				} else {
-						int money = SaveLoadData.loadInt ("money", 0) + goldCount;
-						SaveLoadData.saveInt ("money", money);
+						int money = SaveLoadData.loadInt ("gold", 0) + goldCount;
+						SaveLoadData.saveInt ("gold", money);
 				}
 		}
 	

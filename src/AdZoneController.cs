@@ -100,7 +100,7 @@ public class AdZoneController : MonoBehaviour {
 
         /// <summary>
         /// Same shape as addMoney, with goldcontrol in the scene; the fallback branch writes to the
-        /// "money" key.
+        /// "gold" key.
         /// </summary>
         void addGold(int goldCount) {
             goldcontrol _gold = FindObjectOfType<goldcontrol>();
@@ -108,8 +108,8 @@ public class AdZoneController : MonoBehaviour {
                 _gold.sumacoins(goldCount, true);
             }
             else {
-                int currentMoney = SaveLoadData.loadInt("money", 0) + goldCount;
-                SaveLoadData.saveInt("money", currentMoney, true);
+                int currentMoney = SaveLoadData.loadInt("gold", 0) + goldCount;
+                SaveLoadData.saveInt("gold", currentMoney, true);
             }
         }
         /// <summary>
