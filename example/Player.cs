@@ -43,7 +43,14 @@ namespace Example
 				case "show": output.Write(Scenes.Dump()); break;
 				case "pref": Pref(arg); break;
 				case "set": Set(arg); break;
-				default: screen.SendMessage(head, arg); break;
+				case "load": Application.LoadLevel(arg); break;
+				case "disable": screen.enabled = false; break;
+				default:
+					string[] args = arg?.Split(',');
+					MethodInfo m = args?.Length > 1 ? screen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == head && x.GetParameters().Length == args.Length) : null;
+					if (m != null) m.Invoke(screen, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
+					else screen.SendMessage(head, arg);
+					break;
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace Example
 		{
 			if (args.Length == 0)
 			{
-				Console.WriteLine("usage: <Script> [Method[:arg] | wait:S | click | show | pref:KEY=VALUE | set:Class.field=VALUE] ...");
+				Console.WriteLine("usage: <Script> [Method[:arg[,arg]] | wait:S | click | disable | load:LEVEL | show | pref:KEY=VALUE | set:Class.field=VALUE] ...");
 				return 2;
 			}
 			Player.Play(args[0], args[1..], Console.Out);

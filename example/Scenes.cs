@@ -144,6 +144,8 @@ namespace Example
 		{
 			sb.Append(new string(' ', indent * 2)).Append(go.name);
 			if (!go.activeSelf) { sb.AppendLine(" (off)"); return; }
+			if (go.transform.localPosition != Vector3.zero) sb.Append(" at ").Append(go.transform.position);
+			if (go.transform.localScale != Vector3.one) sb.Append(" scale=").Append(go.transform.localScale);
 			var parts = go.GetComponents<Component>().Where(c => !(c is Transform)).Select(Describe);
 			sb.AppendLine(parts.Any() ? " [" + string.Join(", ", parts) + "]" : "");
 			foreach (Transform child in go.transform) Dump(child.gameObject, indent + 1, sb);
@@ -168,6 +170,7 @@ namespace Example
 				if (image.color != Color.white) details.Add("color=" + image.color);
 				if (image.fillAmount != 1f) details.Add("fill=" + image.fillAmount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			}
+			if (c is Animation anim) details.Add("playing=" + (anim.playingClip ?? "none"));
 			object value = c.GetType().GetProperty("Value")?.GetValue(c);
 			if (value is float f) details.Add("value=" + f.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture));
 			return details.Count > 0 ? s + " " + string.Join(" ", details) : s;
