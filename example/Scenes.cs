@@ -137,7 +137,7 @@ namespace Example
 		public static string Dump()
 		{
 			var sb = new StringBuilder();
-			foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject))
+			foreach (GameObject go in Host.Roots)
 				Dump(go, 1, sb);
 			return sb.ToString();
 		}

@@ -76,6 +76,9 @@ namespace UnityEngine
 			Log("Exception: " + e.GetType().Name + ": " + e.Message + " " + frame);
 		}
 
+		// The scene's top-level objects, switched off ones too (for the example's printout).
+		public static IEnumerable<GameObject> Roots => objects.Where(g => !g.isAsset && g.transform.parent == null).ToList();
+
 		public static void PressKey(KeyCode key) { keysPending.Add(key); }
 
 		public static void Prefab(string path, Action<GameObject> build)
