@@ -68,7 +68,7 @@ public class ui_share_level : MonoBehaviour {
 	void action_upload_level () {
 		if(myservermaprequest){
 			string filename = myservermaprequest.local_mapainfo_selected.path;
-			StartCoroutine(UploadLevel(filename));
+			StartCoroutine("UploadLevel", filename);
 		}
 	}
 	

@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW and WWWForm (the engine is not here): real HTTP through HttpClient on a background task.
 // A coroutine that yields a WWW waits until isDone; then error (null on success), text and bytes are read.
+// The host's frames take no real time, a Unity frame does: isDone waits up to one frame (Time.deltaTime) for the request.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -18,6 +19,7 @@ namespace UnityEngine
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		volatile bool done;
 		volatile bool sent;
+		readonly Task sending;
 		string errorText;
 		byte[] data = new byte[0];
 
@@ -28,7 +30,7 @@ namespace UnityEngine
 			this.url = url;
 			var request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
 			if (form != null) request.Content = form.Content();
-			Task.Run(() => Send(request));
+			sending = Task.Run(() => Send(request));
 		}
 
 		async Task Send(HttpRequestMessage request)
@@ -46,7 +48,7 @@ namespace UnityEngine
 			done = true;
 		}
 
-		public bool isDone => done;
+		public bool isDone { get { if (!done) sending.Wait(TimeSpan.FromSeconds(Time.deltaTime)); return done; } }
 		public string error => done ? errorText : null;
 		public byte[] bytes => done ? data : new byte[0];
 		public string text => done ? Encoding.UTF8.GetString(data) : "";
