@@ -154,6 +154,7 @@ namespace Example
 			string s = c.GetType().Name;
 			var details = new List<string>();
 			if (c is Behaviour b && !b.enabled) details.Add("disabled");
+			if (c is UnityEngine.UI.Button button && !button.interactable) details.Add("not interactable");
 			object text = c.GetType().GetProperty("text")?.GetValue(c) ?? c.GetType().GetField("text")?.GetValue(c);
 			if (text is string str) details.Add("\"" + str + "\"");
 			if (c is tk2dBaseSprite sprite)
