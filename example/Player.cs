@@ -60,16 +60,25 @@ namespace Example
 		{
 			string target = arg.Substring(0, arg.IndexOf('=')), value = arg.Substring(arg.IndexOf('=') + 1);
 			string typeName = target.Substring(0, target.LastIndexOf('.')), member = target.Substring(target.LastIndexOf('.') + 1);
-			Type type = new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly }.Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null)
-				?? throw new ArgumentException("no class " + typeName);
-			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+			const BindingFlags flags = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+			Type type = FindType(typeName);
+			object owner = null;	// set:Class.field.member=VALUE: a member of the object that a static field holds
+			if (type == null && typeName.Contains('.'))
+			{
+				string outer = typeName.Substring(0, typeName.LastIndexOf('.'));
+				owner = FindType(outer)?.GetField(typeName.Substring(outer.Length + 1), flags)?.GetValue(null);
+				type = owner?.GetType();
+			}
+			if (type == null) throw new ArgumentException("no class " + typeName);
 			FieldInfo field = type.GetField(member, flags);
 			PropertyInfo prop = field == null ? type.GetProperty(member, flags) : null;
 			if (field == null && prop == null) throw new ArgumentException("no static " + target);
 			Type t = field?.FieldType ?? prop.PropertyType;
 			object v = Convert(value, t);
-			if (field != null) field.SetValue(null, v); else prop.SetValue(null, v);
+			if (field != null) field.SetValue(owner, v); else prop.SetValue(owner, v);
 		}
+
+		static Type FindType(string name) => new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly }.Select(a => a.GetType(name)).FirstOrDefault(t => t != null);
 
 		static object Convert(string value, Type t)
 		{

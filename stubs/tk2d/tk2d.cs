@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-	// The sprite collection: a name gets the next id the first time it is asked for, so names and ids round-trip.
+	// The sprite collection: a name gets the next id (from 1; the default 0 names none) the first time it is asked for, so names and ids round-trip.
 	static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
 
 	static tk2dBaseSprite() { Host.OnReset += () => ids.Clear(); }
@@ -16,7 +16,7 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	public int GetSpriteIdByName(string name)
 	{
-		if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count;
+		if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
 		return id;
 	}
 
