@@ -29,6 +29,8 @@ namespace Example
 			output.Write(Scenes.Dump());
 			output.WriteLine("prefs:");
 			foreach (var p in PlayerPrefs.All) output.WriteLine("  " + p.Key + " = " + p.Value);
+			output.WriteLine("state:");
+			foreach (string s in Scenes.ChangedStatics()) output.WriteLine("  " + s);
 			return screen;
 		}
 
@@ -43,7 +45,12 @@ namespace Example
 				case "show": output.Write(Scenes.Dump()); break;
 				case "pref": Pref(arg); break;
 				case "set": Set(arg); break;
-				default: screen.SendMessage(head, arg); break;
+				default:
+					// A static entry point of the screen's class (as another script calls it), else a message.
+					MethodInfo call = screen.GetType().GetMethod(head, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+					if (call != null) call.Invoke(null, arg == null ? null : new[] { Convert(arg, call.GetParameters()[0].ParameterType) });
+					else screen.SendMessage(head, arg);
+					break;
 			}
 		}
 

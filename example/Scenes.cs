@@ -43,6 +43,12 @@ namespace Example
 			}
 			else foreach (var (field, value) in initialStatics) field.SetValue(null, Copy(value));
 		}
+		// The game's public static state that is no longer as a fresh start has it (for the printout).
+		public static IEnumerable<string> ChangedStatics() => initialStatics
+			.Where(s => s.field.IsPublic && s.field.DeclaringType.IsVisible && s.field.Name != "ZHunterEditorURL" && !Same(s.value, s.field.GetValue(null)))
+			.Select(s => s.field.DeclaringType.Name + "." + s.field.Name + " = " + Show(s.field.GetValue(null)));
+		static bool Same(object a, object b) => a is IList x && b is IList y ? x.Cast<object>().SequenceEqual(y.Cast<object>()) : Equals(a, b);
+		static string Show(object v) => v is IList l ? string.Join(",", l.Cast<object>().Select(Show)) : System.Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
 		static object Copy(object v) => v is Array a ? a.Clone() : v is IList l && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), l) : v;
 
 		public static T Build<T>() where T : MonoBehaviour => (T)Build(typeof(T).Name);
