@@ -29,6 +29,8 @@ namespace Example
 			output.Write(Scenes.Dump());
 			output.WriteLine("prefs:");
 			foreach (var p in PlayerPrefs.All) output.WriteLine("  " + p.Key + " = " + p.Value);
+			output.WriteLine("state:");
+			foreach (string s in Scenes.ChangedStatics()) output.WriteLine("  " + s);
 			return screen;
 		}
 
@@ -46,9 +48,13 @@ namespace Example
 				case "load": Application.LoadLevel(arg); break;
 				case "disable": screen.enabled = false; break;
 				default:
+					// A static entry point of the screen's class (as another script calls it), a method of several
+					// arguments (as another script calls it), else a message.
+					MethodInfo call = screen.GetType().GetMethod(head, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 					string[] args = arg?.Split(',');
 					MethodInfo m = args?.Length > 1 ? screen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == head && x.GetParameters().Length == args.Length) : null;
-					if (m != null) m.Invoke(screen, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
+					if (call != null) call.Invoke(null, arg == null ? null : new[] { Convert(arg, call.GetParameters()[0].ParameterType) });
+					else if (m != null) m.Invoke(screen, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
 					else screen.SendMessage(head, arg);
 					break;
 			}
@@ -73,10 +79,14 @@ namespace Example
 			if (type == null && typeName.Contains('.'))
 			{
 				string outer = typeName.Substring(0, typeName.LastIndexOf('.'));
-				owner = FindType(outer)?.GetField(typeName.Substring(outer.Length + 1), flags)?.GetValue(null);
+				owner = FindType(outer)?.GetField(typeName.Substring(outer.Length + 1), BindingFlags.Static | BindingFlags.Public)?.GetValue(null);
 				type = owner?.GetType();
 			}
 			if (type == null) throw new ArgumentException("no class " + typeName);
+			// Of the stand-ins only the device's language and network are set from a step: no step may make a payment
+			// pass (the platform, the billing stand-in's test switch and the debug flags stay out of reach).
+			if ((type.Assembly == typeof(GameObject).Assembly && !deviceSettings.Contains(type.Name + "." + member)) || member.EndsWith("Debug"))
+				throw new ArgumentException(target + " is not set from a step");
 			FieldInfo field = type.GetField(member, flags);
 			PropertyInfo prop = field == null ? type.GetProperty(member, flags) : null;
 			if (field == null && prop == null) throw new ArgumentException("no static " + target);
@@ -84,6 +94,8 @@ namespace Example
 			object v = Convert(value, t);
 			if (field != null) field.SetValue(owner, v); else prop.SetValue(owner, v);
 		}
+
+		static readonly string[] deviceSettings = { "Host.systemLanguage", "Host.internetReachability" };
 
 		static Type FindType(string name) => new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly }.Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
 

@@ -28,6 +28,8 @@ public class TrailCrossBeforeLevelCtrl : MonoBehaviour
     public GameObject recordvideo_OFF;
     
     public tk2dSprite weather_sprite;
+    public tk2dTextMesh misiontitle_text;
+    public tk2dTextMesh killobjetive_text;
 
     void Awake()
     {
@@ -120,7 +122,10 @@ public class TrailCrossBeforeLevelCtrl : MonoBehaviour
 
                 break;
         }
-
+        misiontitle_text.text = misiontitle;
+        misiontitle_text.Commit();
+        killobjetive_text.text = killobjetive;
+        killobjetive_text.Commit();
       
 		// zombiesObjetive must hold at least one entry, or indexing throws.
 		if(creamutantes.zombiesObjetive.Count > 1)
