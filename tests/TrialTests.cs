@@ -101,6 +101,23 @@ public class TrialTests
 		Assert.True(s.button_start_collider.enabled);
 	}
 
+	[Theory]
+	[InlineData(1, "DAY 7", "KILL ONE ZOMBIE")]
+	[InlineData(4, "DAILY MISSION", "ROCKET LAUNCHER")]
+	[InlineData(2, "SUPERZOMBIE'S DAY: THE SURGEON", "KILL THE SUPERZOMBIE")]
+	public void Pre_level_screen_shows_the_mission_title_and_objective_by_type(int type, string title, string objective)
+	{
+		Scenes.Start();
+		TrailloadLevel.carga_mision(string.Empty, 5, 4, 1);
+		LoadMission.mission_type = type;
+		LoadMission.number_mission = 7;
+		LoadMission.mission_zombies_objetive = 1;
+		var s = Scenes.Build<TrailCrossBeforeLevelCtrl>();
+		Host.Run(0.1f);
+		Assert.Equal(title, s.misiontitle_text.text);
+		Assert.Equal(objective, s.killobjetive_text.text);
+	}
+
 	[Fact]
 	public void Pre_level_screen_starts_the_game_after_half_a_second_and_goes()
 	{
