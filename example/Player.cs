@@ -60,7 +60,7 @@ namespace Example
 		{
 			string target = arg.Substring(0, arg.IndexOf('=')), value = arg.Substring(arg.IndexOf('=') + 1);
 			string typeName = target.Substring(0, target.LastIndexOf('.')), member = target.Substring(target.LastIndexOf('.') + 1);
-			Type type = new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly }.Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null)
+			Type type = new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly, typeof(Player).Assembly }.Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null)
 				?? throw new ArgumentException("no class " + typeName);
 			const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 			FieldInfo field = type.GetField(member, flags);
