@@ -1,6 +1,7 @@
 // The store screens as their scenes hold them: the store's item templates (off, the store clones them) carry a
 // DHStoreKit_Item with its text meshes and a DestroyWhenPriceZero on the price; the ad item has button_buy/ui_text;
 // the weapon packs have their own store item prefabs; the pack offers sit on their windows.
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -23,30 +24,21 @@ namespace Example
 			foreach (Component c in new Component[] { screen.ui_purchasing_mensaje_title, screen.ui_purchasing_mensaje, screen.ui_purchasing_btn_close.transform })
 				c.transform.SetParent(screen.ui_purchasing_process.transform, false);
 
-			DHStoreKit_Item t = StoreItem(Template(ref screen.item_template), screen);
-			t.item_text = StoreText(t.gameObject, "item_text");
-			t.icon_money = Child(t.gameObject, "icon_money");
-			t.icon_gold = Child(t.gameObject, "icon_gold");
-			t.packs_icons = new GameObject[5];
-			for (int i = 0; i < 5; i++) (t.packs_icons[i] = Child(t.gameObject, "pack_icon_" + (i + 1))).SetActive(false);
-			t.dealicon = Child(t.gameObject, "dealicon");
-			t.porcentageobj = Child(t.gameObject, "porcentageobj");
-			t.porcentaje_value = StoreText(t.porcentageobj, "porcentaje_value");
-
-			t = StoreItem(Template(ref screen.item_starterpack), screen);
+			GoldItem(Item(ref screen.item_template, screen));
+			DHStoreKit_Item t = Item(ref screen.item_starterpack, screen);
 			t.starterpack = t.specialpack = true;
 			t.starter_counter_obj = Child(t.gameObject, "counter");
 			t.starterpack_countertext = StoreText(t.starter_counter_obj, "countertext");
 			(t.starterPack_power1_uds_text = StoreText(t.gameObject, "power1_uds")).text = "5";
 			(t.starterPack_power2_uds_text = StoreText(t.gameObject, "power2_uds")).text = "5";
 			(t.starterPack_power3_uds_text = StoreText(t.gameObject, "power3_uds")).text = "5";
-			StoreItem(Template(ref screen.item_doublepack), screen).doublepack = true;
-			StoreItem(Template(ref screen.item_extremepack), screen).specialpack = true;
-			t = StoreItem(Template(ref screen.item_survivalpack), screen);
+			Item(ref screen.item_doublepack, screen).doublepack = true;
+			Item(ref screen.item_extremepack, screen).specialpack = true;
+			t = Item(ref screen.item_survivalpack, screen);
 			t.specialpack = t.isNEWSurvivalPack = true;
 			(t.ABvalue_money = StoreText(t.gameObject, "ABvalue_money")).text = "+2000";
 			(t.ABvalue_gold = StoreText(t.gameObject, "ABvalue_gold")).text = "+15";
-			t = StoreItem(Template(ref screen.item_dailypack), screen);
+			t = Item(ref screen.item_dailypack, screen);
 			t.specialpack = t.dailyconsumiblespack = true;
 			(t.powerpack_1_text = StoreText(t.gameObject, "powerpack_1")).text = "10";
 			(t.powerpack_2_text = StoreText(t.gameObject, "powerpack_2")).text = "10";
@@ -60,8 +52,22 @@ namespace Example
 			Scenes.Add<HeartsControl>(new GameObject("HeartsControl"));
 		}
 
-		static void Prefab_storeitem_regionpack0201(GameObject go) { StoreItem(go, null).specialpack = true; }
-		static void Prefab_storeitem_regionpack0301(GameObject go) { StoreItem(go, null).specialpack = true; }
+		// One gold pack item in the store's list, filled as the store's create_items fills it.
+		static void Setup_DHStoreKit_Item(GameObject root, DHStoreKit_Item screen)
+		{
+			foreach (Transform c in root.transform.Cast<Transform>().ToArray()) Object.DestroyImmediate(c.gameObject);
+			DHStorekit store = Build<DHStorekit>();
+			root.transform.SetParent(store.content_list, false);
+			GoldItem(StoreItem(screen, store));
+			Pack pack = IAPManager.GetPack(screen.IAPProductsList_index = 2);
+			screen.productidentifier = pack.IDProduct;
+			screen.type_product = pack.PType;
+			screen.porcentaje = pack.Percentage;
+			screen.updateText();
+		}
+
+		static void Prefab_storeitem_regionpack0201(GameObject go) { StoreItem(go.AddComponent<DHStoreKit_Item>(), null).specialpack = true; }
+		static void Prefab_storeitem_regionpack0301(GameObject go) { StoreItem(go.AddComponent<DHStoreKit_Item>(), null).specialpack = true; }
 
 		static void Prefab_ui_IAP_Loading(GameObject go) { StoreText(go, "ui_text").text = "LOADING"; }
 
@@ -98,15 +104,30 @@ namespace Example
 			return field = go;
 		}
 
-		static DHStoreKit_Item StoreItem(GameObject go, DHStorekit kit)
+		static DHStoreKit_Item Item(ref GameObject field, DHStorekit kit) => StoreItem(Template(ref field).AddComponent<DHStoreKit_Item>(), kit);
+
+		static DHStoreKit_Item StoreItem(DHStoreKit_Item item, DHStorekit kit)
 		{
-			DHStoreKit_Item item = go.AddComponent<DHStoreKit_Item>();
+			GameObject go = item.gameObject;
 			item.storekit = kit;
 			item.storekit_loaded_title = item.storekit_loaded_formattedPrice = item.storekit_price = item.storekit_moneda = item.productidentifier = "";
 			item.pack_text = StoreText(go, "pack_text");
 			item.button_text = StoreText(go, "button_text");
 			item.button_text.gameObject.AddComponent<DestroyWhenPriceZero>().StorePackObj = go;
 			return item;
+		}
+
+		// A gold or money item: its amount, money and gold icons, pack icons 1-5, deal and "% more" marks.
+		static void GoldItem(DHStoreKit_Item t)
+		{
+			t.item_text = StoreText(t.gameObject, "item_text");
+			t.icon_money = Child(t.gameObject, "icon_money");
+			t.icon_gold = Child(t.gameObject, "icon_gold");
+			t.packs_icons = new GameObject[5];
+			for (int i = 0; i < 5; i++) (t.packs_icons[i] = Child(t.gameObject, "pack_icon_" + (i + 1))).SetActive(false);
+			t.dealicon = Child(t.gameObject, "dealicon");
+			t.porcentageobj = Child(t.gameObject, "porcentageobj");
+			t.porcentaje_value = StoreText(t.porcentageobj, "porcentaje_value");
 		}
 
 		static tk2dTextMesh StoreText(GameObject parent, string name) => Child(parent, name).AddComponent<tk2dTextMesh>();
