@@ -97,7 +97,7 @@ namespace Example
 
 		static readonly string[] deviceSettings = { "Host.systemLanguage", "Host.internetReachability" };
 
-		static Type FindType(string name) => new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly }.Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
+		static Type FindType(string name) => new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly, typeof(Player).Assembly }.Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
 
 		static object Convert(string value, Type t)
 		{
