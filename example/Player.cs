@@ -48,6 +48,9 @@ namespace Example
 				case "load": Application.LoadLevel(arg); break;
 				case "disable": screen.enabled = false; break;
 				default:
+					// The steps are the screen's buttons: the payment's answers and the grants behind them are not.
+					if (paymentAnswers.Contains(head) || (head == "handleResult" && screen is AdPayCallback))
+						throw new ArgumentException(head + " answers a payment; a step only buys through the store");
 					// A static entry point of the screen's class (as another script calls it), a method of several
 					// arguments (as another script calls it), else a message.
 					MethodInfo call = screen.GetType().GetMethod(head, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
@@ -95,6 +98,7 @@ namespace Example
 			if (field != null) field.SetValue(owner, v); else prop.SetValue(owner, v);
 		}
 
+		static readonly string[] paymentAnswers = { "RestoreCallback", "CompraRealizada", "buySucCallback", "pack4PayCallback", "purchase_Weapon", "add_gold", "add_coins" };
 		static readonly string[] deviceSettings = { "Host.systemLanguage", "Host.internetReachability" };
 
 		static Type FindType(string name) => new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly, typeof(Player).Assembly }.Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
