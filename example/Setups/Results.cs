@@ -68,18 +68,8 @@ namespace Example
 		static void Prefab_uiIAPurchases(GameObject go)
 		{
 			DHStorekit store = go.AddComponent<DHStorekit>();
-			store.itemskit = new List<DHStoreKit_Item>();
 			Fill(store, go);
-			foreach (GameObject template in new[] { store.item_template, store.item_doublepack, store.item_starterpack, store.item_extremepack, store.item_survivalpack, store.item_dailypack })
-			{
-				DHStoreKit_Item item = template.AddComponent<DHStoreKit_Item>();
-				item.storekit = store;
-				Fill(item, template);
-				template.SetActive(false);
-			}
-			Child(Child(store.item_Ad, "button_buy"), "ui_text").AddComponent<tk2dTextMesh>();
-			store.item_Ad.SetActive(false);
-			store.item_publi.SetActive(false);
+			StoreScreen(store);
 		}
 
 		// The time-limited offer of the weapon lent in the mission.

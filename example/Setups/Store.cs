@@ -13,6 +13,13 @@ namespace Example
 
 		static void Setup_DHStorekit(GameObject root, DHStorekit screen)
 		{
+			StoreScreen(screen);
+			Scenes.Add<HeartsControl>(new GameObject("HeartsControl"));
+		}
+
+		// The store's own objects: its item templates, the ad items and the purchase window (also the results screen's store popup).
+		static void StoreScreen(DHStorekit screen)
+		{
 			foreach (DHStoreKit_Item item in screen.itemskit) Object.DestroyImmediate(item.gameObject);
 			foreach (GameObject go in screen.items_shop) Object.DestroyImmediate(go);
 			screen.itemskit = new System.Collections.Generic.List<DHStoreKit_Item>();
@@ -49,7 +56,6 @@ namespace Example
 			buy.AddComponent<BoxCollider>();
 			StoreText(buy, "ui_text");
 			StoreText(Template(ref screen.item_publi), "ui_text").text = "NO ADS";
-			Scenes.Add<HeartsControl>(new GameObject("HeartsControl"));
 		}
 
 		// One gold pack item in the store's list, filled as the store's create_items fills it.
