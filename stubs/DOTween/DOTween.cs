@@ -23,7 +23,7 @@ namespace DG.Tweening
 		internal TweenCallback onComplete;
 		internal Ease ease = Ease.OutQuad;
 		internal float duration, elapsed;
-		internal bool started, done;
+		internal bool started;
 
 		// Returns true once the tween has finished.
 		internal abstract bool Step(float deltaTime);
@@ -100,13 +100,11 @@ namespace DG.Tweening
 		{
 			foreach (Tween t in tweens.ToArray())
 			{
-				if (t.done) continue;
 				bool finished;
 				// As DOTween's safe mode: a tween whose target throws (e.g. was destroyed) is killed.
 				try { finished = t.Step(Time.deltaTime); }
 				catch (Exception e) { Debug.LogWarning("DOTween: tween killed: " + e.Message); finished = true; t.onComplete = null; }
 				if (!finished) continue;
-				t.done = true;
 				tweens.Remove(t);
 				t.onComplete?.Invoke();
 			}

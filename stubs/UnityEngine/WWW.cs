@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public readonly string url;
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
-		volatile bool done;
 		volatile bool sent;
 		readonly Task sending;
 		string errorText;
@@ -45,13 +44,13 @@ namespace UnityEngine
 				}
 			}
 			catch (Exception e) { errorText = e.Message; }
-			done = true;
 		}
 
-		public bool isDone { get { if (!done) sending.Wait(TimeSpan.FromSeconds(Time.deltaTime)); return done; } }
-		public string error => done ? errorText : null;
-		public byte[] bytes => done ? data : new byte[0];
-		public string text => done ? Encoding.UTF8.GetString(data) : "";
+		// Send catches every error, so the task always completes normally.
+		public bool isDone => sending.IsCompleted || sending.Wait(TimeSpan.FromSeconds(Time.deltaTime));
+		public string error => sending.IsCompleted ? errorText : null;
+		public byte[] bytes => sending.IsCompleted ? data : new byte[0];
+		public string text => sending.IsCompleted ? Encoding.UTF8.GetString(data) : "";
 		public float uploadProgress => sent ? 1f : 0f;
 
 		// Aborts a request still running; its task ends with an error.
