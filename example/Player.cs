@@ -18,7 +18,8 @@ namespace Example
 			foreach (string step in steps)
 			{
 				if (step.StartsWith("pref:") || step.StartsWith("set:")) { Do(null, step, output); continue; }
-				if (ReferenceEquals(screen, null)) screen = Scenes.Build(script);
+				// The scene runs (its Start) before a button can be pressed.
+				if (ReferenceEquals(screen, null)) { screen = Scenes.Build(script); Host.Step(); }
 				output.WriteLine("> " + step);
 				Do(screen, step, output);
 			}
@@ -56,12 +57,14 @@ namespace Example
 					MethodInfo call = screen.GetType().GetMethod(head, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 					string[] args = arg?.Split(',');
 					MethodInfo m = args?.Length > 1 ? screen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == head && x.GetParameters().Length == args.Length) : null;
-					if (call != null) call.Invoke(null, arg == null ? null : new[] { Convert(arg, call.GetParameters()[0].ParameterType) });
-					else if (m != null) m.Invoke(screen, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
+					if (call != null) call.Invoke(null, arg == null ? null : Values(call, call.GetParameters().Length == 1 ? new[] { arg } : args));
+					else if (m != null) m.Invoke(screen, Values(m, args));
 					else screen.SendMessage(head, arg);
 					break;
 			}
 		}
+
+		static object[] Values(MethodInfo m, string[] args) => args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray();
 
 		static void Pref(string arg)
 		{
@@ -98,7 +101,7 @@ namespace Example
 			if (field != null) field.SetValue(owner, v); else prop.SetValue(owner, v);
 		}
 
-		static readonly string[] paymentAnswers = { "RestoreCallback", "CompraRealizada", "buySucCallback", "pack4PayCallback", "purchase_Weapon", "add_gold", "add_coins" };
+		static readonly string[] paymentAnswers = { "RestoreCallback", "CompraRealizada", "buySucCallback", "pack4PayCallback", "payCallbackStarterPack", "purchase_Weapon", "add_gold", "add_coins" };
 		static readonly string[] deviceSettings = { "Host.systemLanguage", "Host.internetReachability" };
 
 		static Type FindType(string name) => new[] { typeof(DeadHunter).Assembly, typeof(GameObject).Assembly, typeof(Player).Assembly }.Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
