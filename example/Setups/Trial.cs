@@ -17,7 +17,7 @@ namespace Example
 			screen.CameraPlayer.transform.SetParent(null);
 			screen.autofire.transform.SetParent(null);
 			new GameObject("mutantes").AddComponent<createmutantes>();
-			// The sprites of its collection: the weather ones by the ids the screen sets, then the start button's.
+			// The weather sprite's collection, in the order of the ids the screen sets (rain 0, sunny 1, night 2); the start button's sprite.
 			foreach (string weather in new[] { "weather_rain", "weather_sunny", "weather_night" })
 				screen.weather_sprite.GetSpriteIdByName(weather);
 			screen.button_start.SetSprite("button_start");

@@ -5,10 +5,8 @@ using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-	// The sprite collection: a name gets the next id (from 1; the default 0 names none) the first time it is asked for, so names and ids round-trip.
-	static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
-
-	static tk2dBaseSprite() { Host.OnReset += () => ids.Clear(); }
+	// The sprite's collection: ids from 0 in the order the names are first asked for (a scene lists its collection first).
+	List<string> collection = new List<string>();
 
 	public Color color = Color.white;
 	public Vector3 scale = Vector3.one;
@@ -16,15 +14,15 @@ public class tk2dBaseSprite : MonoBehaviour
 
 	public int GetSpriteIdByName(string name)
 	{
-		if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
-		return id;
+		if (!collection.Contains(name)) collection.Add(name);
+		return collection.IndexOf(name);
 	}
 
 	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
 	public void SetSprite(string spriteName) { spriteId = GetSpriteIdByName(spriteName); }
 
-	// Host side (the example's printout): the name of the sprite shown, null before one was asked for by name.
-	public string spriteName { get { foreach (var kv in ids) if (kv.Value == spriteId) return kv.Key; return null; } }
+	// Host side (the example's printout): the name of the sprite shown, null while its collection has none under that id.
+	public string spriteName { get { return spriteId >= 0 && spriteId < collection.Count ? collection[spriteId] : null; } }
 }
 
 public class tk2dSprite : tk2dBaseSprite
