@@ -61,7 +61,9 @@ namespace Example
 			root.SetActive(false);
 			var screen = (MonoBehaviour)root.AddComponent(type);
 			Fill(screen, root);
-			typeof(Scenes).GetMethod("Setup_" + script, statics)?.Invoke(null, new object[] { root, screen });
+			// A setup that returns a script hands on the one the scene's own code made in its place (a store's item).
+			object made = typeof(Scenes).GetMethod("Setup_" + script, statics)?.Invoke(null, new object[] { root, screen });
+			if (made is MonoBehaviour other) { UnityEngine.Object.DestroyImmediate(root); return other; }
 			root.SetActive(true);
 			return screen;
 		}

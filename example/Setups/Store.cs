@@ -58,18 +58,13 @@ namespace Example
 			StoreText(Template(ref screen.item_publi), "ui_text").text = "NO ADS";
 		}
 
-		// One gold pack item in the store's list, filled as the store's create_items fills it.
-		static void Setup_DHStoreKit_Item(GameObject root, DHStoreKit_Item screen)
+		// One gold pack item in the store's list, as the store's own create_items makes and fills it.
+		static DHStoreKit_Item Setup_DHStoreKit_Item(GameObject root, DHStoreKit_Item screen)
 		{
-			foreach (Transform c in root.transform.Cast<Transform>().ToArray()) Object.DestroyImmediate(c.gameObject);
 			DHStorekit store = Build<DHStorekit>();
-			root.transform.SetParent(store.content_list, false);
-			GoldItem(StoreItem(screen, store));
-			Pack pack = IAPManager.GetPack(screen.IAPProductsList_index = 2);
-			screen.productidentifier = pack.IDProduct;
-			screen.type_product = pack.PType;
-			screen.porcentaje = pack.Percentage;
-			screen.updateText();
+			Host.Step();
+			store.show_gold();
+			return store.itemskit.First(item => item != null);
 		}
 
 		static void Prefab_storeitem_regionpack0201(GameObject go) { StoreItem(go.AddComponent<DHStoreKit_Item>(), null).specialpack = true; }
