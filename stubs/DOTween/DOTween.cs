@@ -16,7 +16,7 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback();
 
-	public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic }
+	public enum Ease { Unset, Linear, OutQuad }
 
 	public abstract class Tween
 	{
@@ -63,14 +63,6 @@ namespace DG.Tweening
 			switch (e)
 			{
 				case Ease.Linear: return t;
-				case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-				case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-				case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-				case Ease.InQuad: return t * t;
-				case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-				case Ease.InCubic: return t * t * t;
-				case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
-				case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * (1f - t) * (1f - t) * (1f - t);
 				default: return 1f - (1f - t) * (1f - t);
 			}
 		}

@@ -17,17 +17,14 @@ public static class LevelServer
 	// The storage folder (a temp folder made by Start); levels are kept in its "levels" subfolder.
 	public static string Folder { get; private set; }
 
-	// Starts serving on the port (0: a free one) and returns the base URL, "http://localhost:PORT/".
-	public static string Start(int port = 0)
+	// Starts serving on a free port and returns the base URL, "http://localhost:PORT/".
+	public static string Start()
 	{
 		if (listener != null) return baseUrl;
-		if (port == 0)
-		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			port = ((IPEndPoint)probe.LocalEndpoint).Port;
-			probe.Stop();
-		}
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
 		Folder = Path.Combine(Path.GetTempPath(), "levelserver-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(Folder, "levels"));
 		baseUrl = "http://localhost:" + port + "/";
@@ -37,13 +34,6 @@ public static class LevelServer
 		HttpListener running = listener;
 		Task.Run(() => Serve(running));
 		return baseUrl;
-	}
-
-	public static void Stop()
-	{
-		if (listener == null) return;
-		listener.Close();
-		listener = null;
 	}
 
 	static async Task Serve(HttpListener l)

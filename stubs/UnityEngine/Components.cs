@@ -1,29 +1,15 @@
-// Stand-in for Unity's built-in components and assets (the engine is not here): Renderer, Material, colliders, Camera,
+// Stand-in for Unity's built-in components and assets (the engine is not here): Renderer, colliders, Camera,
 // Animator, Animation and its clips, Sprite, RenderTexture, AudioListener, AssetBundle. They keep their state; nothing is drawn.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public partial class Material : Object
-	{
-		public Color color = Color.white;
-	}
-
-	public partial class Renderer : Behaviour
-	{
-		Material materialField;
-		public Material material { get { return materialField ?? (materialField = new Material()); } set { materialField = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
-	}
+	public partial class Renderer : Behaviour { }
 
 	public partial class MeshRenderer : Renderer { }
 
-	public partial class Collider : Behaviour
-	{
-		public bool isTrigger;
-	}
+	public partial class Collider : Behaviour { }
 
 	public partial class BoxCollider : Collider
 	{
@@ -31,28 +17,17 @@ namespace UnityEngine
 		public Vector3 size = Vector3.one;
 	}
 
-	public partial class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-	}
+	public partial class SphereCollider : Collider { }
 
 	public partial class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
 		public float orthographicSize = 5f;
-		public RenderTexture targetTexture;
-		public static Camera main => Object.FindObjectOfType<Camera>();
 	}
 
 	public partial class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		public float speed = 1f;
 		public void SetBool(string name, bool value) { parameters[name] = value; }
-		public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-		public void SetTrigger(string name) { parameters[name] = true; }
-		public void SetInteger(string name, int value) { parameters[name] = value; }
 		public void SetFloat(string name, float value) { parameters[name] = value; }
 	}
 
@@ -83,10 +58,8 @@ namespace UnityEngine
 			startTime = Time.time;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
-		public bool IsPlaying(string name) => isPlaying && playing == name;
 		public bool isPlaying
 		{
 			get
@@ -106,14 +79,11 @@ namespace UnityEngine
 	public partial class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public partial class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-		public Object Load(string name, Type type) => LoadAsset(name, type);
-		public Object LoadAsset(string name, Type type) => assets.TryGetValue(name, out Object o) && type.IsInstanceOfType(o) ? o : null;
-		public void Unload(bool unloadAllLoadedObjects) { assets.Clear(); }
+		public Object Load(string name, Type type) => assets.TryGetValue(name, out Object o) && type.IsInstanceOfType(o) ? o : null;
 	}
 }

@@ -249,13 +249,11 @@ namespace UnityEngine
 			catch (Exception e) { LogException(e); }
 		}
 
-		internal static void Send(GameObject go, string name, object value, SendMessageOptions options, bool broadcast)
+		internal static void Send(GameObject go, string name, object value, SendMessageOptions options)
 		{
 			bool received = false;
-			foreach (GameObject g in broadcast ? go.Subtree().ToList() : new List<GameObject> { go })
-			{
-				if (!g.activeInHierarchy) continue;
-				foreach (Component c in g.components.ToArray())
+			if (go.activeInHierarchy)
+				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is MonoBehaviour) || c.destroyed) continue;
 					MethodInfo m = FindMethod(c.GetType(), name, 1) ?? FindMethod(c.GetType(), name, 0);
@@ -272,7 +270,6 @@ namespace UnityEngine
 					}
 					Run(c, m, args);
 				}
-			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}

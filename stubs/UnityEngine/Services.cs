@@ -12,14 +12,11 @@ namespace UnityEngine
 		public static RuntimePlatform platform => Host.platform;
 		public static SystemLanguage systemLanguage => Host.systemLanguage;
 		public static NetworkReachability internetReachability => Host.internetReachability;
-		public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor;
 		public static string loadedLevelName => Host.loadedLevelName;
 		public static string persistentDataPath => Path.Combine(Host.dataRoot, "persistent");
 		public static string dataPath => Path.Combine(Host.dataRoot, "data");
 		public static string streamingAssetsPath => Path.Combine(Host.dataRoot, "StreamingAssets");
 		public static void LoadLevel(string name) { Host.LoadLevel(name); }
-		public static void OpenURL(string url) { Debug.Log("Application.OpenURL(" + url + ")"); }
-		public static void Quit() { Debug.Log("Application.Quit()"); }
 	}
 
 	public static partial class PlayerPrefs
@@ -32,7 +29,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
 		public static bool HasKey(string key) => prefs.ContainsKey(key);
-		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
 		public static void Save() { }
 		// Host side: every saved key with its value, for the example's printout and the tests.
@@ -57,16 +53,14 @@ namespace UnityEngine
 		public static float realtimeSinceStartup => (float)Host.time;
 		public static float timeSinceLevelLoad => (float)(Host.time - Host.levelLoadTime);
 		public static int frameCount => Host.frameCount;
-		public static float timeScale = 1f;
 	}
 
 	public static partial class Input
 	{
 		public static bool GetKeyDown(KeyCode key) => Host.keysDown.Contains(key);
-		public static bool GetMouseButtonDown(int button) => Host.keysDown.Contains(KeyCode.Mouse0 + button);
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+	public enum KeyCode { Mouse0 = 323 }
 
 	public static partial class Resources
 	{
@@ -162,27 +156,17 @@ namespace UnityEngine
 		}
 	}
 
-	public static partial class Screen
-	{
-		public static int width = 1280;
-		public static int height = 720;
-	}
-
 	// The device bridge: there is no Android device here, so each call is logged and answers nothing.
 	public partial class AndroidJavaObject : IDisposable
 	{
 		protected readonly string className;
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
-		public void Call(string method, params object[] args) { Log("Call", method, args); }
-		public T Call<T>(string method, params object[] args) { Log("Call", method, args); return default(T); }
 		public void CallStatic(string method, params object[] args) { Log("CallStatic", method, args); }
-		public T CallStatic<T>(string method, params object[] args) { Log("CallStatic", method, args); return default(T); }
 		public T GetStatic<T>(string field)
 		{
 			Log("GetStatic", field, new object[0]);
 			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + field) : default(T);
 		}
-		public T Get<T>(string field) { Log("Get", field, new object[0]); return default(T); }
 		void Log(string kind, string name, object[] args) => Debug.Log("Android " + className + "." + kind + "(" + name + (args.Length > 0 ? ", " + string.Join(", ", args) : "") + ")");
 		public void Dispose() { }
 	}
@@ -192,7 +176,7 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
@@ -202,17 +186,11 @@ namespace UnityEngine
 	}
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-	public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the iTween tweening library: like the real one, each call adds an iTween component to the target
-// that moves, scales or interpolates a value over frames (time, delay, easetype, looptype, islocal), sends "onupdate"
+// that moves, scales or interpolates a value over frames (time, delay, easetype, islocal), sends "onupdate"
 // each frame and "oncomplete" at the end, and removes itself. Keys are case-insensitive as in iTween.
 using System;
 using System.Collections;
@@ -15,14 +15,13 @@ public class iTween : MonoBehaviour
 		easeInOutBack
 	}
 
-	public enum LoopType { none, loop, pingPong }
+	public enum LoopType { none }
 
 	string type;
 	Hashtable args;
 	float time = 1f, delay, waited, runningTime;
 	EaseType easeType = EaseType.easeOutExpo;
-	LoopType loopType = LoopType.none;
-	bool isLocal, running, reverse, stopped;
+	bool isLocal, running, stopped;
 	object from, to;
 
 	public static Hashtable Hash(params object[] args)
@@ -61,7 +60,6 @@ public class iTween : MonoBehaviour
 		if (t.args.Contains("delay")) t.delay = Convert.ToSingle(t.args["delay"]);
 		if (t.args.Contains("islocal")) t.isLocal = (bool)t.args["islocal"];
 		if (t.args.Contains("easetype")) t.easeType = Parse(t.args["easetype"], t.easeType);
-		if (t.args.Contains("looptype")) t.loopType = Parse(t.args["looptype"], t.loopType);
 	}
 
 	static Hashtable Clean(Hashtable args)
@@ -104,11 +102,10 @@ public class iTween : MonoBehaviour
 		else runningTime += Time.deltaTime;
 
 		float p = time <= 0f ? 1f : Mathf.Min(1f, runningTime / time);
-		Apply(reverse ? 1f - p : p);
+		Apply(p);
 		if (p < 1f) return;
-		if (loopType == LoopType.none) { CallBack("oncomplete", args["oncompleteparams"]); Dispose(); return; }
-		if (loopType == LoopType.pingPong) reverse = !reverse;
-		runningTime = 0f;
+		CallBack("oncomplete", args["oncompleteparams"]);
+		Dispose();
 	}
 
 	// Start values are taken when the delay is over, as iTween does.
