@@ -39,7 +39,7 @@ namespace UnityEngine
 		internal static string loadedLevelName = "";
 		internal static readonly string dataRoot = Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
 
-		static Host() { MakeFolders(); }
+		static Host() { MakeFolders(); AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(dataRoot, true); } catch (Exception) { } }; }
 
 		public static void Reset()
 		{
