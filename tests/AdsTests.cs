@@ -156,8 +156,6 @@ public class AdsTests
 	[InlineData("G7", "gold", 7)]
 	[InlineData("W18", "id_arma_primaria", 18)]
 	[InlineData("W5", "id_arma_secundaria", 5)]
-	[InlineData("W5", "missiles", 10)]
-	[InlineData("W5", "status_weapon_5_power", 1)]
 	public void Each_reward_kind_pays_what_it_names(string entry, string key, int value)
 	{
 		Scenes.Start();

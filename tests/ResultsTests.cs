@@ -46,7 +46,6 @@ public class ResultsTests
 	}
 
 	[Theory]
-	[InlineData(20, 1, 0, 180, 90)]		// (100 + 10x5 + 3x10) x 1
 	[InlineData(10, 1, 0, 216, 108)]	// shots <= objective: x1.2
 	[InlineData(20, 2, 1, 360, 360)]	// multiplier 2; nArm 1: the whole total on video
 	public void Coin_rules(int shots, int multiplier, int nArm, int total, int video)

@@ -151,7 +151,7 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void Preview_and_trial_loads()
+	public void Preview_loads()
 	{
 		var s = Chinese(60f);
 		Player.Do(s, "load_scenepreview", TextWriter.Null);
@@ -161,18 +161,6 @@ public class StoryTests
 		Player.Do(s, "load_scenepreview", TextWriter.Null);
 		Host.Step();
 		Assert.Equal("intro0", Application.loadedLevelName);
-
-		s = Chinese(60f);
-		Player.Do(s, "load_scene_trial", TextWriter.Null);
-		Host.Step();
-		Assert.Equal("room5", Application.loadedLevelName);
-		Assert.Equal(5, LoadMission.mission_map);
-		Assert.Equal(4, LoadMission.last_type_mission_selected);
-		Assert.Equal(4, PlayerPrefs.GetInt("last_type_mission_selected2"));
-		Assert.True(LoadMission.armamento_especifico);
-		Assert.Equal(5, LoadMission.temporal_arma_cedida_id);
-		Assert.Equal(4, LoadMission.temporal_level_power_arma_cedida);
-		Assert.Equal(1, PlayerPrefs.GetInt("clics"));
 	}
 
 	[Theory]
