@@ -12,7 +12,8 @@ namespace Example
 				Console.WriteLine("usage: <Script> [Method[:arg[,arg]] | wait:S | click | disable | load:LEVEL | show | pref:KEY=VALUE | set:Class.field=VALUE] ...");
 				return 2;
 			}
-			Player.Play(args[0], args[1..], Console.Out);
+			try { Player.Play(args[0], args[1..], Console.Out); }
+			catch (ArgumentException e) { Console.WriteLine(e.Message); return 1; }	// a step the example refuses or cannot read
 			return 0;
 		}
 	}

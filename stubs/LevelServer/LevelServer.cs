@@ -14,7 +14,7 @@ public static class LevelServer
 	static HttpListener listener;
 	static string baseUrl;
 
-	// The storage folder (a temp folder made by Start); levels are kept in its "levels" subfolder.
+	// The storage folder (a temp folder made by Start, deleted when the process ends); levels are kept in its "levels" subfolder.
 	public static string Folder { get; private set; }
 
 	// Starts serving on a free port and returns the base URL, "http://localhost:PORT/".
@@ -27,6 +27,8 @@ public static class LevelServer
 		probe.Stop();
 		Folder = Path.Combine(Path.GetTempPath(), "levelserver-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(Folder, "levels"));
+		string folder = Folder;
+		AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(folder, true); } catch (Exception) { } };
 		baseUrl = "http://localhost:" + port + "/";
 		listener = new HttpListener();
 		listener.Prefixes.Add(baseUrl);
