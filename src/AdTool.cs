@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Text;
 using System.Security.Cryptography;
 public sealed class AdTool : MonoBehaviour
@@ -327,22 +328,22 @@ public sealed class AdTool : MonoBehaviour
 		if(PlayerPrefs.HasKey(TimeStr))
 		{
 			DateTime nowTime = DateTime.Now;
-			DateTime oldTime = DateTime.Parse(PlayerPrefs.GetString(TimeStr));
+			DateTime oldTime = DateTime.Parse(PlayerPrefs.GetString(TimeStr), CultureInfo.InvariantCulture);
 			if(nowTime.Day != oldTime.Day)
 			{
-				PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString());
+				PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString(CultureInfo.InvariantCulture));
 				ResetWatchAdNum();
 				return true;
 			}
 			else if(nowTime.Month != oldTime.Month)
 			{
-				PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString());
+				PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString(CultureInfo.InvariantCulture));
 				ResetWatchAdNum();
 				return true;
 			}
 			else if(nowTime.Year != oldTime.Year)
 			{
-				PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString());
+				PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString(CultureInfo.InvariantCulture));
 				ResetWatchAdNum();
 				return true;
 			}
@@ -353,7 +354,7 @@ public sealed class AdTool : MonoBehaviour
 		}
 		else
 		{
-		PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString());
+		PlayerPrefs.SetString(TimeStr, DateTime.Now.ToString(CultureInfo.InvariantCulture));
 		ResetWatchAdNum();
 			return true;
 		}

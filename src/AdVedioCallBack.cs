@@ -38,15 +38,17 @@ public class AdVedioCallBack : MonoBehaviour
 								Debug.Log("+++AdVedioCallBack");
 								if (callback != null)
 								{
-										callback();
+										Action done = callback;
 										callback = null;
+										done();
 								}
 						}else{
 								Debug.Log("+++AdVedioFail");
 								if (callbackFail != null)
 								{
-										callbackFail();
+										Action failed = callbackFail;
 										callbackFail = null;
+										failed();
 								}
 						}
 				}

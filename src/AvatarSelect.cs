@@ -35,8 +35,7 @@ public class AvatarSelect : MonoBehaviour {
 		}else
 		{
 			nextBtn.interactable = false;
-			// Only the displayed text is reset; the field's own text keeps what was typed.
-			inputHeroNameField.textComponent.text = PlayerPrefs.GetString("PLAYER_NAME", "PLAYER");
+			inputHeroNameField.text = PlayerPrefs.GetString("PLAYER_NAME", "PLAYER");
 		}
 	}
 

@@ -50,7 +50,7 @@ public class IAPsLoader : MonoBehaviour
         switch ( Application.systemLanguage )
         {
         case SystemLanguage.Afrikaans:
-            return "aa";
+            return "af";
         case SystemLanguage.Arabic:
             return "ar";
         case SystemLanguage.Basque:
@@ -153,7 +153,7 @@ public class IAPsLoader : MonoBehaviour
     void Awake()
     {
         if (useLocalServer)
-            bundle_name = BUNDLE_LOCAL_SERVER_URL;
+            bundle_name = string.Format(BUNDLE_LOCAL_SERVER_URL, getCountry());
         else bundle_name = BUNDLE_REMOTE_SERVER_URL;
     }
 }

@@ -8,7 +8,7 @@ public class RewardPopupReward : MonoBehaviour {
         Destroy(gameObject);
     }
     void Update() {
-        if (textRewardContent.text != AdTool.Instance.RewardMessageText && !alreadyChangedText)
+        if (textRewardContent.text != AdTool.Instance.PopupRewardText && !alreadyChangedText)
         {
             textRewardContent.text = AdTool.Instance.PopupRewardText;
             // A tk2dTextMesh needs Commit to rebuild its mesh after the text changes.

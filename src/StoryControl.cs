@@ -928,18 +928,16 @@ public class StoryControl : MonoBehaviour
                             LoadMission.scenename = fields[9];
                             LoadMission.weather = fields[11];
                             // The optional fields are read only when the line is long enough.
-                            // Length greater than 12 means index 13 may be missing, and int.Parse
-                            // then throws, which the outer catch logs.
-                            if (fields.Length > 12)
+                            if (fields.Length > 13)
                             {
                                 LoadMission.helicopter = int.Parse(fields[13]);
                                 Debug.Log("loadmision helicopter");
-                                if (fields.Length > 14)
+                                if (fields.Length > 15)
                                 {
                                     int.TryParse(fields[15], out LoadMission.helicopterTime);
                                 }
                             }
-                            if (fields.Length > 16)
+                            if (fields.Length > 17)
                             {
                                 LoadMission.CarPathId = int.Parse(fields[17]);
                                 if (LoadMission.CarPathId != 0)

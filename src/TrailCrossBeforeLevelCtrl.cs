@@ -129,7 +129,7 @@ public class TrailCrossBeforeLevelCtrl : MonoBehaviour
       
 		// zombiesObjetive must hold at least one entry, or indexing throws.
 		if(creamutantes.zombiesObjetive.Count > 1)
-			zombieseleccionado = creamutantes.zombiesObjetive[UnityEngine.Random.Range(0,creamutantes.zombiesObjetive.Count-1)].transform;
+			zombieseleccionado = creamutantes.zombiesObjetive[UnityEngine.Random.Range(0,creamutantes.zombiesObjetive.Count)].transform;
 		else
 			zombieseleccionado = creamutantes.zombiesObjetive[0].transform;
 		
@@ -171,7 +171,7 @@ public class TrailCrossBeforeLevelCtrl : MonoBehaviour
     void update_cam()
     {
 
-        camerarenderreference.position = creamutantes.zombiesObjetive[UnityEngine.Random.Range(0, creamutantes.zombiesObjetive.Count - 1)].transform.position;
+        camerarenderreference.position = creamutantes.zombiesObjetive[UnityEngine.Random.Range(0, creamutantes.zombiesObjetive.Count)].transform.position;
         // Reschedules itself every 1.5 to 3.5 s until startGame cancels it. Each run needs a
         // non-empty zombie list.
         Invoke("update_cam", UnityEngine.Random.Range(1.5f,3.5f));

@@ -321,17 +321,17 @@ public class TrailloadLevel : MonoBehaviour
 
                             // Older files end earlier, so the helicopter and car fields are read
                             // only when the line is long enough. The default stays 0.
-                            if (parts.Length > 12)
+                            if (parts.Length > 13)
                             {
                                 // fix retrocompa
                                 LoadMission.helicopter = int.Parse(parts[13]);
                                 Debug.Log("loadmision helicopter");
 
-                                if (parts.Length > 14)
+                                if (parts.Length > 15)
                                     int.TryParse(parts[15], out LoadMission.helicopterTime);
                             }
 
-                            if (parts.Length > 16)
+                            if (parts.Length > 17)
                             {
                                 LoadMission.CarPathId = int.Parse(parts[17]);
                                 if (LoadMission.CarPathId != 0) Debug.Log("loadmision car in the scene");

@@ -28,6 +28,7 @@ public class diasmarcados : MonoBehaviour {
 		else
 		{
 			marcado.SetActive(false);
+			diatext.gameObject.SetActive(true);
 			diatext.text = dia;
 			diatext.Commit();
 		}

@@ -161,6 +161,7 @@ public class ui_share_level : MonoBehaviour {
 		uploading_obj.SetActive(true);
 		uploading_text.text = LoadLanguage.gettext("NO SE PUEDE SUBIR EN ESTE MOMENTO");
 		uploading_text.Commit();
+		btn_upload_level.SetActive(true);
 	}
 	void UploadTimeOut () {
 		if(isuploading){
@@ -175,6 +176,7 @@ public class ui_share_level : MonoBehaviour {
 			uploading_obj.SetActive(true);
 			uploading_text.text = LoadLanguage.gettext("NO SE PUEDE SUBIR EN ESTE MOMENTO");
 			uploading_text.Commit();
+			btn_upload_level.SetActive(true);
 		}
 	}
 	
@@ -194,6 +196,7 @@ public class ui_share_level : MonoBehaviour {
 		// The whole file is read as text and sent as UTF-8 bytes.
 		StreamReader st = new StreamReader(fullnameeditor);
 		byte[] levelData = System.Text.Encoding.UTF8.GetBytes(st.ReadToEnd());
+		st.Close();
 
 		bool isok = false;
 		

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Example;
@@ -110,11 +111,26 @@ public class AdsTests
 	public void Ad_gold_is_given_5_times_a_day_and_the_count_resets_on_a_new_day(int daysAgo, int watched, bool active)
 	{
 		Scenes.Start();
-		PlayerPrefs.SetString(AdTool.TimeStr, DateTime.Now.AddDays(-daysAgo).ToString());
+		PlayerPrefs.SetString(AdTool.TimeStr, DateTime.Now.AddDays(-daysAgo).ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt(AdTool.WatchAdGetGoldStr, watched - 1);
 		Scenes.Build<AdTool>();
 		AdTool.UpdateGetGoldNum();
 		Assert.Equal(active, AdTool.GetGoldIsActive());
+	}
+
+	[Fact]
+	public void The_ad_day_is_read_back_after_the_device_language_changes()
+	{
+		Scenes.Start();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+			Assert.True(AdTool.IsNewDay());
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			Assert.False(AdTool.IsNewDay());
+		}
+		finally { CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]

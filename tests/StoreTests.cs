@@ -263,7 +263,7 @@ public class StoreTests
 	}
 
 	[Theory]
-	[InlineData(true, 0, "127.0.0.1/android/", 1)]
+	[InlineData(true, 0, "127.0.0.1/android/en/packs", 1)]
 	[InlineData(false, 3, "http://", 3)]
 	public void IAPsLoader_picks_the_bundle_address_and_reads_the_saved_version(bool local, int saved, string start, int version)
 	{

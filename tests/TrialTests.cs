@@ -6,13 +6,13 @@ using Xunit;
 public class TrialTests
 {
 	// A short type-1 mission of the given map: no helicopter, car or lent weapon; one moving zombie.
-	static void LocalMission(int map)
+	static void LocalMission(int map, string weatherTail = "")
 	{
 		SaveMissions.checkpath();
 		Directory.CreateDirectory(SaveMissions.filepath + "scenes/1/1");
 		File.WriteAllText(SaveMissions.filepath + "scenes/1/1/local.txt",
 			"map;" + map + ";type;1;3;DAY THREE;reward;15;power;10;stability;1;zoom;1;capacity;2;infrared;0;rank;0.02;obligatory;0\n" +
-			"objective;1;humans_died;0;next_type;0;next_map;0;scene;room;weather;sunny\n" +
+			"objective;1;humans_died;0;next_type;0;next_map;0;scene;room;weather;sunny" + weatherTail + "\n" +
 			"offsetX;0;rotation;0;0;0;spawn;0\n" +
 			"pos;1;target;2;waypoints;0;0;0;rotation;0;type;1;objective;1;animation;0;body;0;speed;0.5;up;0;walk;0;wait;0;0;0\n");
 	}
@@ -207,8 +207,11 @@ public class TrialTests
 		Assert.True(LoadMission.armamento_especifico);
 		Assert.Equal(new[] { 5, 3, 2, 2, 3 }, new[] { LoadMission.temporal_arma_cedida_id, LoadMission.temporal_level_power_arma_cedida,
 			LoadMission.temporal_level_capacity_arma_cedida, LoadMission.temporal_level_stability_arma_cedida, LoadMission.temporal_level_zoom_arma_cedida });
-		LocalMission(1);
+		LocalMission(1, ";");
+		StoryControl.carga_mision("local.txt", 1, 1, 1);
+		Assert.Single(LoadMission.person_cuerpo);
 		TrailloadLevel.carga_mision("local.txt", 1, 1, 1);
+		Assert.Single(LoadMission.person_cuerpo);
 		Assert.False(LoadMission.armamento_especifico);
 		Assert.Equal(0, LoadMission.mission_id_superzombie);
 		Assert.Equal(new[] { 0, 0, 0 }, new[] { LoadMission.helicopter, LoadMission.helicopterTime, LoadMission.CarPathId });
