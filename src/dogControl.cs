@@ -16,7 +16,7 @@ public class dogControl : MonoBehaviour {
 	float targetspeed = 3f;
 	float old_anim_speed;
 
-	float sqrDistmax = 10f;
+	float sqrDist = 10f;
 	
 	public List<Transform> waypoints_intermedios;
 	float posY;
@@ -54,16 +54,16 @@ public class dogControl : MonoBehaviour {
 				{
 					// Squared distance, so 0.5 means about 0.71 units from the waypoint before it
 					// is dropped and the next one taken.
-					sqrDistmax = (waypoints_intermedios[0].position - tr.position).sqrMagnitude;
-					if (sqrDistmax<0.5f)
+					sqrDist = (waypoints_intermedios[0].position - tr.position).sqrMagnitude;
+					if (sqrDist<0.5f)
 						waypoints_intermedios.RemoveAt(0);
 				}
 				else
 				{
 					// With no waypoints left, the dog stops for good once within about 0.45 units
 					// (squared 0.2) of the target.
-					sqrDistmax = (targetOfthePerson.position - tr.position).sqrMagnitude;
-					if(sqrDistmax < 0.2f)
+					sqrDist = (targetOfthePerson.position - tr.position).sqrMagnitude;
+					if(sqrDist < 0.2f)
 					{
 						targetOfthePerson = null;
 						targetspeed = 0;
