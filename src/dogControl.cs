@@ -14,7 +14,7 @@ public class dogControl : MonoBehaviour {
 	public Transform targetOfthePerson;
 	float actualspeed = 3f;
 	float targetspeed = 3f;
-	float old_anim_speed;
+	float speed_before_freeze;
 
 	float sqrDist = 10f;
 	
@@ -99,7 +99,7 @@ public class dogControl : MonoBehaviour {
 		{
 			// Stores the target speed, not the current one, so unfreezing resumes at the speed the
 			// dog was heading to.
-			old_anim_speed = targetspeed;
+			speed_before_freeze = targetspeed;
 			actualspeed = 0f;
 			doganimation.Stop();
 			isActive = false;
@@ -110,8 +110,8 @@ public class dogControl : MonoBehaviour {
 	{
 		if(doganimation)
 		{
-			targetspeed = old_anim_speed;
-			actualspeed = old_anim_speed;
+			targetspeed = speed_before_freeze;
+			actualspeed = speed_before_freeze;
 			isActive = true;
 			doganimation.Play();
 		}
