@@ -50,13 +50,12 @@ public class DHGamecenter : MonoBehaviour
 		if (!PlayerPrefs.HasKey("goldforgg"))
 		{
 			PlayerPrefs.SetInt("goldforgg", 1);
-			int num = SaveLoadData.loadInt("spankys", 0);
-			int num2 = num + 3;
-			SaveLoadData.saveInt("spankys", num2);
-			ui_consumibles[] array = UnityEngine.Object.FindObjectsOfType<ui_consumibles>();
-			foreach (ui_consumibles consumibles in array)
+			int spankys = SaveLoadData.loadInt("spankys", 0);
+			SaveLoadData.saveInt("spankys", spankys + 3);
+			ui_consumibles[] counters = UnityEngine.Object.FindObjectsOfType<ui_consumibles>();
+			foreach (ui_consumibles counter in counters)
 			{
-				consumibles.update_values();
+				counter.update_values();
 			}
 		}
 	}
