@@ -59,11 +59,11 @@ public class Metricas
 	/// <summary>Writes the player's totals to estadisticas.txt.</summary>
 	public static void estadisticas_save_to_file()
 	{
-		string text = "partidasjugadas=" + SaveLoadData.loadInt("partidasjugadas", 0) + "\n"
+		string totals = "partidasjugadas=" + SaveLoadData.loadInt("partidasjugadas", 0) + "\n"
 			+ "money=" + SaveLoadData.loadInt("money", 0) + "\n"
 			+ "gold=" + SaveLoadData.loadInt("gold", 0) + "\n"
 			+ "comprasIAP=" + PlayerPrefs.GetInt("comprasIAP", 0) + "\n";
-		File.WriteAllText(Path.Combine(Application.persistentDataPath, "estadisticas.txt"), text);
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "estadisticas.txt"), totals);
 	}
 
 	private static void logEvent(string name, string parameters)
