@@ -207,7 +207,7 @@ public class DHStorekit : MonoBehaviour
 			}
 		}
 	}
-    private void NewPacksAvailable(int obj)
+    private void NewPacksAvailable(int version)
     {
 		this.close_store ();
     }
@@ -275,11 +275,11 @@ public class DHStorekit : MonoBehaviour
 	}
 	private void update_value_money()
 	{
-		int num = SaveLoadData.loadInt("gold", 0);
-		int num2 = SaveLoadData.loadInt("money", 0);
-		this.coins_text.text = num2 + string.Empty;
+		int gold = SaveLoadData.loadInt("gold", 0);
+		int money = SaveLoadData.loadInt("money", 0);
+		this.coins_text.text = money + string.Empty;
 		this.coins_text.Commit();
-		this.golds_text.text = num + string.Empty;
+		this.golds_text.text = gold + string.Empty;
 		this.golds_text.Commit();
 	}
 	private void create_items()
