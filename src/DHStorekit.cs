@@ -178,9 +178,9 @@ public class DHStorekit : MonoBehaviour
 		{
 			this.create_items();
 		}
-		AutoFireCS component = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
-		if (component) {
-			this.myfirecs = component;
+		AutoFireCS autoFire = UnityEngine.Object.FindObjectOfType<AutoFireCS>();
+		if (autoFire) {
+			this.myfirecs = autoFire;
 			base.transform.position = new Vector3(-412.62f, 14.27f, 50f);
 			this.panel_dinero.SetActive(true);
 			this.oldortographicvalue = this.myfirecs.camaraUI.orthographicSize;
@@ -194,11 +194,11 @@ public class DHStorekit : MonoBehaviour
 		
 		if (Application.internetReachability == NetworkReachability.NotReachable && this.loading_text)
 		{
-			SetLanguageText component2 = this.loading_text.GetComponent<SetLanguageText>();
-			if (component2)
+			SetLanguageText languageText = this.loading_text.GetComponent<SetLanguageText>();
+			if (languageText)
 			{
-				component2.textKey = "REQUIERE CONEXION A INTERNET";
-				component2.updatetext();
+				languageText.textKey = "REQUIERE CONEXION A INTERNET";
+				languageText.updatetext();
 			}
 			else
 			{
