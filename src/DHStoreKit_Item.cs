@@ -180,11 +180,11 @@ public class DHStoreKit_Item : MonoBehaviour
                     storekit_loaded_formattedPrice = "USD5.99";
                     break;
             }
-            SetLanguageText component = pack_text.GetComponent<SetLanguageText>();
-            if (component != null)
+            SetLanguageText languageText = pack_text.GetComponent<SetLanguageText>();
+            if (languageText != null)
             {
-                component.textKey = storekit_loaded_title;
-                component.updatetext();
+                languageText.textKey = storekit_loaded_title;
+                languageText.updatetext();
             }
             else
             {
@@ -193,11 +193,11 @@ public class DHStoreKit_Item : MonoBehaviour
         }
         else
         {
-            SetLanguageText component2 = pack_text.GetComponent<SetLanguageText>();
-            if (component2 != null)
+            SetLanguageText languageText = pack_text.GetComponent<SetLanguageText>();
+            if (languageText != null)
             {
-                component2.textKey = IAPManager.GetTitle(IAPProductsList_index);
-                component2.updatetext();
+                languageText.textKey = IAPManager.GetTitle(IAPProductsList_index);
+                languageText.updatetext();
             }
             else
             {
