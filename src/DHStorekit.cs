@@ -286,36 +286,36 @@ public class DHStorekit : MonoBehaviour
 	{
 		this.itemskit = new List<DHStoreKit_Item>();
 		this.items_shop = new List<GameObject>();
-		int num = 1;
+		int itemCount = 1;
 		if (PlayerPrefs.GetInt("extraHearts", 0) == 0)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(this.item_publi, this.item_template.transform.position, Quaternion.identity) as GameObject;
-			gameObject.transform.parent = this.content_list;
-			gameObject.SetActive(true);
-			this.items_shop.Add(gameObject);
+			GameObject publiItem = UnityEngine.Object.Instantiate(this.item_publi, this.item_template.transform.position, Quaternion.identity) as GameObject;
+			publiItem.transform.parent = this.content_list;
+			publiItem.SetActive(true);
+			this.items_shop.Add(publiItem);
 			if (AdTool.GetGoldIsActive())
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate(this.item_Ad, this.item_template.transform.position + new Vector3((float)(55 * num), 0f, 0f), Quaternion.identity) as GameObject;
-				gameObject2.transform.parent = this.content_list;
-				gameObject2.SetActive(true);
-				this.coungdown = gameObject2.transform.FindChild("button_buy").FindChild("ui_text").GetComponent<tk2dTextMesh>();
-				this.button_AD_Zone_Open = gameObject2.transform.FindChild("button_buy").gameObject;
-				this.items_shop.Add(gameObject2);
-				num = 2;
+				GameObject adItem = UnityEngine.Object.Instantiate(this.item_Ad, this.item_template.transform.position + new Vector3(55 * itemCount, 0f, 0f), Quaternion.identity) as GameObject;
+				adItem.transform.parent = this.content_list;
+				adItem.SetActive(true);
+				this.coungdown = adItem.transform.FindChild("button_buy").FindChild("ui_text").GetComponent<tk2dTextMesh>();
+				this.button_AD_Zone_Open = adItem.transform.FindChild("button_buy").gameObject;
+				this.items_shop.Add(adItem);
+				itemCount = 2;
 			}
 		}
 		else
 		{
-			num = 0;
+			itemCount = 0;
 			if (AdTool.GetGoldIsActive())
 			{
-				GameObject gameObject3 = UnityEngine.Object.Instantiate(this.item_Ad, this.item_template.transform.position, Quaternion.identity) as GameObject;
-				gameObject3.transform.parent = this.content_list;
-				gameObject3.SetActive(true);
-				this.coungdown = gameObject3.transform.FindChild("button_buy").FindChild("ui_text").GetComponent<tk2dTextMesh>();
-				this.button_AD_Zone_Open = gameObject3.transform.FindChild("button_buy").gameObject;
-				this.items_shop.Add(gameObject3);
-				num = 1;
+				GameObject adItem = UnityEngine.Object.Instantiate(this.item_Ad, this.item_template.transform.position, Quaternion.identity) as GameObject;
+				adItem.transform.parent = this.content_list;
+				adItem.SetActive(true);
+				this.coungdown = adItem.transform.FindChild("button_buy").FindChild("ui_text").GetComponent<tk2dTextMesh>();
+				this.button_AD_Zone_Open = adItem.transform.FindChild("button_buy").gameObject;
+				this.items_shop.Add(adItem);
+				itemCount = 1;
 			}
 		}
 
@@ -387,14 +387,14 @@ public class DHStorekit : MonoBehaviour
                     }
                     GameObject newitem = null;
                     if (item_to_show != null)
-                        newitem = (GameObject)Instantiate(item_to_show, (item_template.transform.position + new Vector3(55 * num, 0, 0)), Quaternion.identity);
+                        newitem = (GameObject)Instantiate(item_to_show, (item_template.transform.position + new Vector3(55 * itemCount, 0, 0)), Quaternion.identity);
                     else
                     {
                         newitem = IAPManager.InstantiateSKPrefab(i);
-                        newitem.transform.position = item_template.transform.position + new Vector3(55 * num, 0, 0);
+                        newitem.transform.position = item_template.transform.position + new Vector3(55 * itemCount, 0, 0);
                         newitem.transform.rotation = Quaternion.identity;
                     }
-                    num = num + 1;
+                    itemCount = itemCount + 1;
 					newitem.transform.parent = content_list;
 					
 					newitem.SetActive (true);
@@ -418,7 +418,7 @@ public class DHStorekit : MonoBehaviour
         }
 
 
-		this.scrollableArea.ContentLength = (float)(num * 60);
+		this.scrollableArea.ContentLength = itemCount * 60;
 		if (this.manual_scroll > 0f)
 		{
 			this.scrollableArea.SetScrollPercentWithoutEvent(this.manual_scroll);
