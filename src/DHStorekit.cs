@@ -55,15 +55,15 @@ public class DHStorekit : MonoBehaviour
 	public tk2dTextMesh coungdown;
 	public GameObject button_AD_Zone_Open;
 	public bool isShow;
-	public void pre_load_store(int tipo, GameObject obj)
+	public void pre_load_store(int tipo, GameObject caller)
 	{
 		DeadHunter.is_ui_window_opened = true;
 		this.preload = true;
 		UnityEngine.Debug.Log("preload store");
-		if (obj)
+		if (caller)
 		{
-			this.pre_loader_obj = obj;
-			obj.SetActive(false);
+			this.pre_loader_obj = caller;
+			caller.SetActive(false);
 		}
 		this.categoriasOBJ.SetActive(false);
 		switch (tipo)
