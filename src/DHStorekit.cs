@@ -467,11 +467,10 @@ public class DHStorekit : MonoBehaviour
 	}
 	private void upadte_consumibles_ui()
 	{
-		ui_consumibles[] array = UnityEngine.Object.FindObjectsOfType<ui_consumibles>();
-		ui_consumibles[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		ui_consumibles[] panels = UnityEngine.Object.FindObjectsOfType<ui_consumibles>();
+		for (int i = 0; i < panels.Length; i++)
 		{
-			ui_consumibles ui_consumibles = array2[i];
+			ui_consumibles ui_consumibles = panels[i];
 			if (ui_consumibles)
 			{
 				ui_consumibles.update_values();
