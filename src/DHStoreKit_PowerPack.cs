@@ -98,11 +98,11 @@ public class DHStoreKit_PowerPack : MonoBehaviour
 	private void reiniciar_partida()
 	{
 		DeadHunter.is_ui_window_opened = false;
-		ui_resultado uI = UnityEngine.Object.FindObjectOfType<ui_resultado>();
+		ui_resultado resultScreen = UnityEngine.Object.FindObjectOfType<ui_resultado>();
 		base.gameObject.SetActive(value: false);
-		if ((bool)uI)
+		if (resultScreen)
 		{
-			uI.reiniciar();
+			resultScreen.reiniciar();
 		}
 	}
 }
