@@ -203,7 +203,7 @@ public class DHStoreKit_Item : MonoBehaviour
             {
                 pack_text.text = LoadLanguage.gettext(IAPManager.GetTitle(IAPProductsList_index));
             }
-            if ((bool)btn_buy)
+            if (btn_buy)
             {
                 btn_buy.SetActive(value: true);
             }
@@ -294,25 +294,25 @@ public class DHStoreKit_Item : MonoBehaviour
             }
             if (isDeal == 1)
             {
-                if ((bool)dealicon)
+                if (dealicon)
                 {
                     dealicon.SetActive(value: true);
                 }
             }
-            else if ((bool)dealicon)
+            else if (dealicon)
             {
                 dealicon.SetActive(value: false);
             }
             if (porcentaje > 0)
             {
-                if ((bool)porcentageobj)
+                if (porcentageobj)
                 {
                     porcentageobj.SetActive(value: true);
                     porcentaje_value.text = porcentaje + "%";
                     porcentaje_value.Commit();
                 }
             }
-            else if ((bool)porcentageobj)
+            else if (porcentageobj)
             {
                 porcentageobj.SetActive(value: false);
             }
