@@ -108,8 +108,8 @@ public class AdZoneController : MonoBehaviour {
                 _gold.sumacoins(goldCount, true);
             }
             else {
-                int currentMoney = SaveLoadData.loadInt("gold", 0) + goldCount;
-                SaveLoadData.saveInt("gold", currentMoney, true);
+                int currentGold = SaveLoadData.loadInt("gold", 0) + goldCount;
+                SaveLoadData.saveInt("gold", currentGold, true);
             }
         }
         /// <summary>
@@ -132,22 +132,22 @@ public class AdZoneController : MonoBehaviour {
                     SaveLoadData.saveInt("id_arma_primaria", weaponID);
                     SaveLoadData.saveInt("id_arma_selected", weaponID);
                     WeaponsManager.id_arma_selected = weaponID;
-                    int unlcoked = 1;
-                    SaveLoadData.saveInt("weapon_" + weaponID + "_unlocked", unlcoked);
+                    int unlocked = 1;
+                    SaveLoadData.saveInt("weapon_" + weaponID + "_unlocked", unlocked);
                 }
                 else {
                     WeaponsManager.id_arma_secundaria = weaponID;
                     SaveLoadData.saveInt("id_arma_secundaria", weaponID);
                     SaveLoadData.saveInt("id_arma_selected", weaponID);
-                    int unlcoked = 1;
-                    SaveLoadData.saveInt("weapon_" + weaponID + "_unlocked", unlcoked);
+                    int unlocked = 1;
+                    SaveLoadData.saveInt("weapon_" + weaponID + "_unlocked", unlocked);
                 }
                 // Weapon 5 also adds DeadHunter.shop_pack_consumibles_count to the saved missile
                 // count.
                 if (weaponID == 5) {
-                    int missiles2 = SaveLoadData.loadInt("missiles", 0);
-                    missiles2 += DeadHunter.shop_pack_consumibles_count;
-                    SaveLoadData.saveInt("missiles", missiles2);
+                    int missiles = SaveLoadData.loadInt("missiles", 0);
+                    missiles += DeadHunter.shop_pack_consumibles_count;
+                    SaveLoadData.saveInt("missiles", missiles);
                 }
                 Debug.Log("+++ Gift Gived: "+WeaponsManager.arma_name[weaponID]);
             }
