@@ -356,7 +356,7 @@ public class AdZoneController : MonoBehaviour {
 
     void refreshProgress() {
         // Each video fills one share of the bar, e.g. adsTotal 5 and 3 watched gives 0.6.
-        progressBar.Value = ((float)1 / (float)adsTotal) * (float)CurAdsTimes;
+        progressBar.Value = (1f / adsTotal) * CurAdsTimes;
         if (CurAdsTimes >= adsTotal) {
             showAdBtnObj.SetActive(false);
         }
