@@ -219,12 +219,12 @@ public sealed class AdTool : MonoBehaviour
 		public void addGoldInAdtoolVideo (int goldCount)
 		{
 				showRewardMessage ("YOU GOT " + goldCount + " GOLD FROM VIDEO");
-				goldcontrol moneyControl = FindObjectOfType<goldcontrol> ();
-				if (moneyControl != null) {
-						moneyControl.sumacoins (goldCount, true);
+				goldcontrol goldControl = FindObjectOfType<goldcontrol> ();
+				if (goldControl != null) {
+						goldControl.sumacoins (goldCount, true);
 				} else {
-						int money = SaveLoadData.loadInt ("gold", 0) + goldCount;
-						SaveLoadData.saveInt ("gold", money);
+						int gold = SaveLoadData.loadInt ("gold", 0) + goldCount;
+						SaveLoadData.saveInt ("gold", gold);
 				}
 		}
 	
@@ -238,8 +238,8 @@ public sealed class AdTool : MonoBehaviour
 		public void showPopupMessage (string messageContent)
 		{
 				PopupRewardText = messageContent.ToUpper ();
-				GameObject m = Instantiate (Resources.Load ("Prefabs/ui_PopupReward_Tips")) as GameObject;
-				m.name = "Popup Message";
+				GameObject popup = Instantiate (Resources.Load ("Prefabs/ui_PopupReward_Tips")) as GameObject;
+				popup.name = "Popup Message";
 		}
 
 		public long getSystemTime_Seconds ()
@@ -368,9 +368,9 @@ public sealed class AdTool : MonoBehaviour
 
 	public static void UpdateGetGoldNum()
 	{
-		int num = PlayerPrefs.GetInt(WatchAdGetGoldStr, 0);
-		num++;
-		PlayerPrefs.SetInt(WatchAdGetGoldStr, num);
+		int watchedNum = PlayerPrefs.GetInt(WatchAdGetGoldStr, 0);
+		watchedNum++;
+		PlayerPrefs.SetInt(WatchAdGetGoldStr, watchedNum);
 	}
 
 	public static bool GetGoldIsActive()
