@@ -14,7 +14,7 @@ public class Adunion4Unity {
 	private AndroidJavaObject mAdnroidGameObj = null;
 	private AndroidJavaObject mActivity = null;
 	
-	readonly string AdndroidAdPackageName = "com.sdkUnity.UnityApiAbuse";
+	readonly string AndroidAdPackageName = "com.sdkUnity.UnityApiAbuse";
 	readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
 	readonly string AndroidPayClassName = "pay.unity.UnityPayAbuse";
 	/// <summary>
@@ -48,7 +48,7 @@ public class Adunion4Unity {
 	/// </summary>
 	private void Init(){
 		if (mAndroidAdClass == null) {
-			mAndroidAdClass = new AndroidJavaClass (AdndroidAdPackageName);
+			mAndroidAdClass = new AndroidJavaClass (AndroidAdPackageName);
 		}
 		if (mAndroidPayClass == null) {
 			mAndroidPayClass = new AndroidJavaClass (AndroidPayClassName);
@@ -58,8 +58,8 @@ public class Adunion4Unity {
 		}
 	
 		if (mActivity == null) {
-			using (AndroidJavaClass jc= new AndroidJavaClass(UnityPlayerName)) {
-				mActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"); 
+			using (AndroidJavaClass unityPlayerClass= new AndroidJavaClass(UnityPlayerName)) {
+				mActivity = unityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"); 
 			}
 		}
 		if(mAndroidAdClass != null&&mActivity != null){
