@@ -72,20 +72,20 @@ public class Adunion4Unity {
 		// The native side sends callbacks to a GameObject by name. That name is registered before
 		// the component is added and must match this object's name.
 		if (GameObject.FindObjectOfType <AdVedioCallBack> () == null) {
-			GameObject gameObject = new GameObject ();
-			gameObject.name = "AdVedioCallBack";
-			SetHandleName (gameObject.name);
-			gameObject.AddComponent<AdVedioCallBack> ();
+			GameObject videoCallbackObj = new GameObject ();
+			videoCallbackObj.name = "AdVedioCallBack";
+			SetHandleName (videoCallbackObj.name);
+			videoCallbackObj.AddComponent<AdVedioCallBack> ();
 		}
 		
 		// Created only once. If a PayCallback already exists, the handle name is not sent again.
 		if (GameObject.FindObjectOfType <AdPayCallback> () == null) {
-            GameObject gameObject = new GameObject();
-            gameObject.name = "PayCallback";
+            GameObject payCallbackObj = new GameObject();
+            payCallbackObj.name = "PayCallback";
 			if(mAndroidPayClass != null){
-				mAndroidPayClass.CallStatic("setHandleName",gameObject.name);
+				mAndroidPayClass.CallStatic("setHandleName",payCallbackObj.name);
 			}
-            gameObject.AddComponent<AdPayCallback>();           
+            payCallbackObj.AddComponent<AdPayCallback>();           
         }
 	}
 	
