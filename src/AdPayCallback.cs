@@ -315,8 +315,8 @@ public class AdPayCallback : MonoBehaviour
 
 		public void showWaitting()
 		{
-				UnityEngine.Object MyPrefab = Resources.Load("Prefabs/ui_IAP_Loading");
-				IAP_Loading_Obj = (GameObject)Instantiate(MyPrefab);
+				UnityEngine.Object loadingPrefab = Resources.Load("Prefabs/ui_IAP_Loading");
+				IAP_Loading_Obj = (GameObject)Instantiate(loadingPrefab);
 				DeadHunter.is_ui_window_opened = true;
 		}
 
