@@ -64,14 +64,14 @@ public class eventoBeZombieUI : MonoBehaviour {
 
 	void Updating()
 	{
-		int ellapsedtime = (int)ConvertTime.convert_seconds(System.DateTime.Now);
-		int result =  ellapsedtime - lasttimeget;
+		int now = (int)ConvertTime.convert_seconds(System.DateTime.Now);
+		int elapsed =  now - lasttimeget;
 
 		// Cooldown of 360 seconds. With 100 seconds elapsed, 260 remain, shown as 4' 20s.
 		int delay = 360;
 		// onPointB keeps the slide-in and loader search to once per cycle while Updating keeps
 		// running every second.
-		if(result>=delay && onPointB==false)
+		if(elapsed>=delay && onPointB==false)
 		{
 			master.SetActive(true);
 			iTween.MoveTo(master,iTween.Hash("position",pointB.position,"time",1,"delay",0.1f,"easetype",iTween.EaseType.easeInBack));
@@ -83,8 +83,8 @@ public class eventoBeZombieUI : MonoBehaviour {
 			// loader after the panel appears.
 			if(!myloader)
 			{
-				GameObject holihola_prefab = Instantiate(Resources.Load("Prefabs/UI_LOADING_SCENE")) as GameObject;
-				myloader = holihola_prefab.GetComponent<ui_loading_scene>();
+				GameObject loaderObject = Instantiate(Resources.Load("Prefabs/UI_LOADING_SCENE")) as GameObject;
+				myloader = loaderObject.GetComponent<ui_loading_scene>();
 			}
 
 
@@ -100,11 +100,11 @@ public class eventoBeZombieUI : MonoBehaviour {
 			anim_human.SetBool("isZombie",false);
 			
 		}
-		if(result<delay)
+		if(elapsed<delay)
 		{
 			masterRem.SetActive(true);
-			int minutes = Mathf.FloorToInt((delay-result)/60);
-			int seconds = Mathf.FloorToInt(delay-result - minutes*60);
+			int minutes = Mathf.FloorToInt((delay-elapsed)/60);
+			int seconds = Mathf.FloorToInt(delay-elapsed - minutes*60);
 			remembertext.text = LoadLanguage.gettext("PLAY AS A ZOMBIE EVERY 4 HOURS")+" ( "+minutes+"' "+seconds+"s "+LoadLanguage.gettext("LEFT")+" )";
 			remembertext.Commit();
 
