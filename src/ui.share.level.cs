@@ -33,7 +33,7 @@ public class ui_share_level : MonoBehaviour {
 	public bool result_exist_file = false;
 	private bool isuploading=false;
 	
-	private WWW w;
+	private WWW uploadRequest;
 	
 	// Use this for initialization
 	
@@ -83,9 +83,9 @@ public class ui_share_level : MonoBehaviour {
 		
 		// The mail body is HTML, and the level code appears as a link in the game's own URL
 		// scheme.
-		string th = "<h1>"+LoadLanguage.gettext("I just created great level in Z Hunter")+":"+myservermaprequest.local_mapainfo_selected.description+", <a href=\"zhunter://"+finalfileName+"\">"+finalfileName+" </a></h1>";
-		th+="<p>"+LoadLanguage.gettext("You need to have Z Hunter installed on your device")+".</p><p>"+LoadLanguage.gettext("Don't have Z Hunter")+"? <a href=\"https://itunes.apple.com/app/z-hunter-war-of-the-dead/id853087449?mt=8\">"+LoadLanguage.gettext("Download it free on the AppStore")+"</a></p>";
-		EtceteraAndroid.showEmailComposer("",LoadLanguage.gettext("Can you beat my level in Z Hunter")+"?",th ,true);
+		string body = "<h1>"+LoadLanguage.gettext("I just created great level in Z Hunter")+":"+myservermaprequest.local_mapainfo_selected.description+", <a href=\"zhunter://"+finalfileName+"\">"+finalfileName+" </a></h1>";
+		body+="<p>"+LoadLanguage.gettext("You need to have Z Hunter installed on your device")+".</p><p>"+LoadLanguage.gettext("Don't have Z Hunter")+"? <a href=\"https://itunes.apple.com/app/z-hunter-war-of-the-dead/id853087449?mt=8\">"+LoadLanguage.gettext("Download it free on the AppStore")+"</a></p>";
+		EtceteraAndroid.showEmailComposer("",LoadLanguage.gettext("Can you beat my level in Z Hunter")+"?",body ,true);
 	}
 	
 	void share_via_facebook () {
@@ -168,10 +168,10 @@ public class ui_share_level : MonoBehaviour {
 			Debug.Log("Cancelación por Timeout de la subida!");
 			isuploading = false;
 			StopCoroutine("UploadLevel");
-			if(w != null){
+			if(uploadRequest != null){
 				Debug.Log("Dispose www!");
-				w.Dispose();
-				w = null;
+				uploadRequest.Dispose();
+				uploadRequest = null;
 			}
 			uploading_obj.SetActive(true);
 			uploading_text.text = LoadLanguage.gettext("NO SE PUEDE SUBIR EN ESTE MOMENTO");
@@ -194,11 +194,11 @@ public class ui_share_level : MonoBehaviour {
 		
 		string fullnameeditor = filepath+"myLocalScenes/"+filename+".txt";
 		// The whole file is read as text and sent as UTF-8 bytes.
-		StreamReader st = new StreamReader(fullnameeditor);
-		byte[] levelData = System.Text.Encoding.UTF8.GetBytes(st.ReadToEnd());
-		st.Close();
+		StreamReader reader = new StreamReader(fullnameeditor);
+		byte[] levelData = System.Text.Encoding.UTF8.GetBytes(reader.ReadToEnd());
+		reader.Close();
 
-		bool isok = false;
+		bool nameIsFree = false;
 		
 		// A level uploaded before keeps its server name and is uploaded again under it.
 		if(PlayerPrefs.HasKey(filename)){
@@ -209,16 +209,16 @@ public class ui_share_level : MonoBehaviour {
 			// Tries up to five random names. A name is rejected when ExistURL finds a non-empty
 			// file there. Once one is free, the remaining passes skip the body.
 			for(int i = 0; i < 5; i++){
-				if(!isok){
+				if(!nameIsFree){
 					finalfileName = GenerateRandomName();
 					yield return StartCoroutine(ExistURL(finalfileName));
-					isok = !result_exist_file;
-					if(isok){
+					nameIsFree = !result_exist_file;
+					if(nameIsFree){
 						Debug.Log("Ya tengo el nombre final del fichero en server en intento:" + i + "   -->  " + finalfileName);
 					}
 				}
 			}
-			if(!isok){
+			if(!nameIsFree){
 				Debug.Log("UploadLevel: No se ha podido subir el fichero por el nombre");
 				ErrorAlSubir();
 				yield break;
@@ -233,36 +233,36 @@ public class ui_share_level : MonoBehaviour {
 		form.AddField("file","file");
 		form.AddBinaryData("file", levelData, finalfileName+".txt","text/txt");
 		print ("binary data added ");
-		w = new WWW(DeadHunter.ZHunterEditorURL+"uploader_simple.php", form);
-		print (w.url);
+		uploadRequest = new WWW(DeadHunter.ZHunterEditorURL+"uploader_simple.php", form);
+		print (uploadRequest.url);
 		print ("www created");
 
-		yield return w;
+		yield return uploadRequest;
 
 		print ("after yield w");
-		if(w.error != null){
+		if(uploadRequest.error != null){
 			print ("error");
-			print (w.error);
+			print (uploadRequest.error);
 			ErrorAlSubir();
 		}else{
 			// Waits two seconds, then fetches the file back. Only a non-empty file counts as
 			// success and stores the local-to-server mapping.
-			if(w.uploadProgress==1 || w.isDone)
+			if(uploadRequest.uploadProgress==1 || uploadRequest.isDone)
 			{
 				isuploading = false;
 				// ESPERAMOS UN TROZITO PARA ASEGURARNOS QUE SE HA SUBIDO CORRECTAMENTE
 				yield return new WaitForSeconds(2);
-				WWW w2 = new WWW(DeadHunter.ZHunterEditorURL+"levels/"+finalfileName+".txt");
+				WWW checkRequest = new WWW(DeadHunter.ZHunterEditorURL+"levels/"+finalfileName+".txt");
 				
-				yield return w2;
+				yield return checkRequest;
 				
-				if(w2.error != null){
+				if(checkRequest.error != null){
 					print ("error 2");
-					print (w2.error);
+					print (checkRequest.error);
 					ErrorAlSubir();
 				}else{
 					
-					if(w2.text!=null && w2.text!=string.Empty){
+					if(checkRequest.text!=null && checkRequest.text!=string.Empty){
 						print ("Level File "+finalfileName+" exist");
 						
 						// Salvamos en memoria la relacion local/server
@@ -297,17 +297,17 @@ public class ui_share_level : MonoBehaviour {
 	/// </summary>
 	public IEnumerator ExistURL(string filename){
 		result_exist_file = false;
-		WWW w2 = new WWW(DeadHunter.ZHunterEditorURL+"levels/"+filename+".txt");
+		WWW request = new WWW(DeadHunter.ZHunterEditorURL+"levels/"+filename+".txt");
 		
-		yield return w2;
+		yield return request;
 		
-		if(w2.error != null){
+		if(request.error != null){
 			print ("error 2");
-			print (w2.error);
+			print (request.error);
 			result_exist_file = false;
 		}else{
 			
-			if(w2.text!=null && w2.text!=string.Empty){
+			if(request.text!=null && request.text!=string.Empty){
 				result_exist_file = true;
 			}else{
 				result_exist_file = false;
