@@ -144,7 +144,7 @@ public class ui_resultado : MonoBehaviour
 	/// Any purchased pack hides both the weapons pack and the double coins promotion, so neither is
 	/// offered again on this screen.
 	/// </summary>
-	private void HandleOnPackPurchased(string obj)
+	private void HandleOnPackPurchased(string packId)
 	{
 		if (this.ui_weaponspack && this.ui_weaponspack.activeSelf)
 		{
@@ -161,11 +161,11 @@ public class ui_resultado : MonoBehaviour
 		// Does nothing while another window is open, so the store is never stacked over a popup.
 		if (!DeadHunter.is_ui_window_opened)
 		{
-			GameObject gameObject = Instantiate(Resources.Load("Prefabs/uiIAPurchases"), new Vector3(-412.6f, 14.27f, 86.14f), Quaternion.identity) as GameObject;
-			DHStorekit component = gameObject.GetComponent<DHStorekit>();
-			if (component)
+			GameObject storeWindow = Instantiate(Resources.Load("Prefabs/uiIAPurchases"), new Vector3(-412.6f, 14.27f, 86.14f), Quaternion.identity) as GameObject;
+			DHStorekit store = storeWindow.GetComponent<DHStorekit>();
+			if (store)
 			{
-				component.pre_load_store(4, null);
+				store.pre_load_store(4, null);
 			}
 		}
 	}
@@ -278,8 +278,8 @@ public class ui_resultado : MonoBehaviour
 	
 	private void Start01()
 	{
-		GameObject gameObject = GameObject.Find("UIUpperMenu");
-		if (!gameObject)
+		GameObject upperMenu = GameObject.Find("UIUpperMenu");
+		if (!upperMenu)
 		{
 			Debug.Log("create menu upper");
 			// Created only when missing, so going through the screen again never duplicates the
@@ -420,10 +420,10 @@ public class ui_resultado : MonoBehaviour
 				// and paso6 enables next.
 				this.desactivar_boton_siguiente();
 				this.desactivar_boton_reiniciar();
-				int num = SaveLoadData.loadInt("partidasjugadas", 0);
-				SaveLoadData.saveInt("partidasjugadas", num + 1, false);
-				int num2 = SaveLoadData.loadInt("partidasjugadas_" + LoadMission.mission_map, 0);
-				SaveLoadData.saveInt("partidasjugadas_" + LoadMission.mission_map, num2 + 1, false);
+				int gamesPlayed = SaveLoadData.loadInt("partidasjugadas", 0);
+				SaveLoadData.saveInt("partidasjugadas", gamesPlayed + 1, false);
+				int gamesPlayedOnMap = SaveLoadData.loadInt("partidasjugadas_" + LoadMission.mission_map, 0);
+				SaveLoadData.saveInt("partidasjugadas_" + LoadMission.mission_map, gamesPlayedOnMap + 1, false);
 				if (!OffersManager.OffersLoaded)
 				{
 					OffersManager.Load_Offers();
