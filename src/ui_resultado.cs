@@ -466,19 +466,19 @@ public class ui_resultado : MonoBehaviour
 						this.id_weapon = LoadMission.temporal_arma_cedida_id;
 						if (this.offertoshow > -1)
 						{
-							IOffer ioffer = OffersManager.GetOfferToShow();
-							if (ioffer.WeaponID == this.id_weapon)
+							IOffer offer = OffersManager.GetOfferToShow();
+							if (offer.WeaponID == this.id_weapon)
 							{
-								GameObject gameObject = Instantiate(Resources.Load("Prefabs/ui_ontimeoffer")) as GameObject;
+								Instantiate(Resources.Load("Prefabs/ui_ontimeoffer"));
 							}
 							else
 							{
-								GameObject gameObject2 = Instantiate(this.ui_arma_cedida_prefab) as GameObject;
+								Instantiate(this.ui_arma_cedida_prefab);
 							}
 						}
 						else
 						{
-							GameObject gameObject3 = Instantiate(this.ui_arma_cedida_prefab) as GameObject;
+							Instantiate(this.ui_arma_cedida_prefab);
 						}
 					}
 				}
@@ -525,19 +525,19 @@ public class ui_resultado : MonoBehaviour
 						this.id_weapon = LoadMission.temporal_arma_cedida_id;
 						if (this.offertoshow > -1)
 						{
-							IOffer ioffer2 = OffersManager.GetOfferToShow();
-							if (ioffer2.WeaponID == this.id_weapon)
+							IOffer offer = OffersManager.GetOfferToShow();
+							if (offer.WeaponID == this.id_weapon)
 							{
-								GameObject gameObject4 = Instantiate(Resources.Load("Prefabs/ui_ontimeoffer")) as GameObject;
+								Instantiate(Resources.Load("Prefabs/ui_ontimeoffer"));
 							}
 							else
 							{
-								GameObject gameObject5 = Instantiate(this.ui_arma_cedida_prefab) as GameObject;
+								Instantiate(this.ui_arma_cedida_prefab);
 							}
 						}
 						else
 						{
-							GameObject gameObject6 = Instantiate(this.ui_arma_cedida_prefab) as GameObject;
+							Instantiate(this.ui_arma_cedida_prefab);
 						}
 					}
 				}
