@@ -357,7 +357,7 @@ public class ui_resultado : MonoBehaviour
 						case 100:
 						case 150:
 						case 200:
-							DeadHunter.money_objetivo = ServerMaps.local_map_selected.difficult * 1;
+							DeadHunter.money_objetivo = ServerMaps.local_map_selected.difficult;
 							break;
 						}
 						if (this.mymoneycontrol)
@@ -443,7 +443,7 @@ public class ui_resultado : MonoBehaviour
 					if (this.ui_result_main_icon_ok)
 					{
 						this.ui_result_main_icon_ok.SetActive(true);
-						iTween.ScaleFrom(this.ui_result_main_icon_ok.gameObject, iTween.Hash(new object[]
+						iTween.ScaleFrom(this.ui_result_main_icon_ok, iTween.Hash(new object[]
 						{
 							"x",
 							1.2f,
@@ -489,7 +489,7 @@ public class ui_resultado : MonoBehaviour
 					if (this.ui_result_main_icon_nook)
 					{
 						this.ui_result_main_icon_nook.SetActive(true);
-						iTween.ScaleFrom(this.ui_result_main_icon_nook.gameObject, iTween.Hash(new object[]
+						iTween.ScaleFrom(this.ui_result_main_icon_nook, iTween.Hash(new object[]
 						{
 							"x",
 							1.2f,
@@ -561,7 +561,7 @@ public class ui_resultado : MonoBehaviour
 				if (DeadHunter.disparos <= LoadMission.mission_zombies_objetive && DeadHunter.iscompleted)
 				{
 					this.isperfect = true;
-					this.totalmoney = (int)((float)this.totalmoney * 1.2f);
+					this.totalmoney = (int)(this.totalmoney * 1.2f);
 					this.ui_resultado_perfect.SetActive(true);
 					this.ui_resultado_perfect_zombies.text = string.Concat(new object[]
 					{
@@ -750,14 +750,14 @@ public class ui_resultado : MonoBehaviour
 		{
 			// The first value is always overwritten below. extra_coins ends up as totalmoney when
 			// nArm is 1, otherwise as half of it, truncated (e.g. 432 gives 216).
-			this.extra_coins = (int)((float)this.totalmoney * 2f);
+			this.extra_coins = (int)(this.totalmoney * 2f);
 			if (PlayerPrefs.GetInt("nArm", 0) == 1)
 			{
 				this.extra_coins = this.totalmoney;
 			}
 			else
 			{
-				this.extra_coins = (int)((float)this.totalmoney * 0.5f);
+				this.extra_coins = (int)(this.totalmoney * 0.5f);
 			}
 			this.extra_premio_title_text.text = LoadLanguage.gettext("SEE VIDEO AND GET");
 			this.extra_premio_title_text.Commit();
