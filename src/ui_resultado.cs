@@ -595,20 +595,20 @@ public class ui_resultado : MonoBehaviour
 				Metricas.played_monedas_ganadas = this.totalmoney;
 				Metricas.sendMissionToFlurry();
 				Metricas.add_datos_to_file();
-				string text = Metricas.formatMission(Metricas.played_region, Metricas.played_type_mission, Metricas.played_mission_number);
+				string missionCode = Metricas.formatMission(Metricas.played_region, Metricas.played_type_mission, Metricas.played_mission_number);
 				if (DeadHunter.ALLOW_LOGGER)
 				{
 					if (DeadHunter.iscompleted)
 					{
-						ScreenCapture.logger_add_line("MISION COMPLETADA " + text);
+						ScreenCapture.logger_add_line("MISION COMPLETADA " + missionCode);
 					}
 					else if (DeadHunter.has_disparado_humano)
 					{
-						ScreenCapture.logger_add_line("MISION NO COMPLETADA HUMANO DISPARADO " + text);
+						ScreenCapture.logger_add_line("MISION NO COMPLETADA HUMANO DISPARADO " + missionCode);
 					}
 					else
 					{
-						ScreenCapture.logger_add_line("MISION NO COMPLETADA HUMANO MORDIDO " + text);
+						ScreenCapture.logger_add_line("MISION NO COMPLETADA HUMANO MORDIDO " + missionCode);
 					}
 				}
 				if (this.heartscontrol)
@@ -681,31 +681,31 @@ public class ui_resultado : MonoBehaviour
 
 	private void paso5()
 	{
-		bool flag = true;
+		bool showPromos = true;
 		// Promotions are held back for the first four missions of map 1, type 1.
 		if (LoadMission.mission_map == 1 && LoadMission.mission_type == 1 && LoadMission.number_mission <= 4)
 		{
-			flag = false;
+			showPromos = false;
 		}
 		if (!IAPManager.IAPlist_PRE_loaded)
 		{
 			IAPManager.Load_IAPs();
 		}
-		int num = 1;
-		List<Pack> list = IAPManager.ObtainWeaponsPack();
+		int noRegionPack = 1;
+		List<Pack> weaponPacks = IAPManager.ObtainWeaponsPack();
 		int currentRegion = this.GetCurrentRegion();
-		// num becomes 0 when any weapons pack belongs to the highest unlocked region. That pack is
+		// noRegionPack becomes 0 when any weapons pack belongs to the highest unlocked region. That pack is
 		// then shown in place of the double coins promotion.
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < weaponPacks.Count; i++)
 		{
-			if (list[i].Region == currentRegion)
+			if (weaponPacks[i].Region == currentRegion)
 			{
-				num = 0;
+				noRegionPack = 0;
 			}
 		}
-		if (flag)
+		if (showPromos)
 		{
-			if (num == 0)
+			if (noRegionPack == 0)
 			{
 				this.ui_weaponspack.SetActive(true);
 			}
@@ -906,13 +906,13 @@ public class ui_resultado : MonoBehaviour
 
 	private void load_game_scene()
 	{
-		string text = "room";
+		string sceneName = "room";
 		// Falls back to "room" when no scene name was set.
 		if (LoadMission.scenename != string.Empty && LoadMission.scenename != null)
 		{
-			text = LoadMission.scenename;
+			sceneName = LoadMission.scenename;
 		}
-		Application.LoadLevel(text);
+		Application.LoadLevel(sceneName);
 	}
 
 	private void replay_video()
@@ -936,10 +936,10 @@ public class ui_resultado : MonoBehaviour
 			return;
 		}
 
-		bool flag = PlayerPrefs.GetInt("HAS_PASS_LEVEL_3", 0) == 1;
+		bool passedLevel3 = PlayerPrefs.GetInt("HAS_PASS_LEVEL_3", 0) == 1;
 		int r = UnityEngine.Random.Range(0, 10);
 		// Shown about 40% of the time, and only after HAS_PASS_LEVEL_3 has been set.
-		if (r < 4 && flag != false)
+		if (r < 4 && passedLevel3)
 		{
 			Debug.Log("+++ Show X5,rad== " + r);
 			this.popupObj.SetActive(true);
@@ -969,7 +969,7 @@ public class ui_resultado : MonoBehaviour
 		}
 		else
 		{
-			Debug.Log("+++ Shouldn't show X5,rad== " + r + " ,flag== " + flag);
+			Debug.Log("+++ Shouldn't show X5,rad== " + r + " ,flag== " + passedLevel3);
 		}
 	}
 
