@@ -778,10 +778,10 @@ public class ui_resultado : MonoBehaviour
 		// Alpha 60 greys the button out, and disabling its collider blocks taps.
 		this.btn_reiniciar.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 60);
 		this.txt_reiniciar.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 60);
-		BoxCollider component = this.btn_reiniciar.GetComponent<BoxCollider>();
-		if (component)
+		BoxCollider boxCollider = this.btn_reiniciar.GetComponent<BoxCollider>();
+		if (boxCollider)
 		{
-			component.enabled = false;
+			boxCollider.enabled = false;
 		}
 	}
 
@@ -789,10 +789,10 @@ public class ui_resultado : MonoBehaviour
 	{
 		this.btn_reiniciar.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 		this.txt_reiniciar.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
-		BoxCollider component = this.btn_reiniciar.GetComponent<BoxCollider>();
-		if (component)
+		BoxCollider boxCollider = this.btn_reiniciar.GetComponent<BoxCollider>();
+		if (boxCollider)
 		{
-			component.enabled = true;
+			boxCollider.enabled = true;
 		}
 	}
 
@@ -800,10 +800,10 @@ public class ui_resultado : MonoBehaviour
 	{
 		this.btn_siguiente.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 60);
 		this.txt_siguiente.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 60);
-		BoxCollider component = this.btn_siguiente.GetComponent<BoxCollider>();
-		if (component)
+		BoxCollider boxCollider = this.btn_siguiente.GetComponent<BoxCollider>();
+		if (boxCollider)
 		{
-			component.enabled = false;
+			boxCollider.enabled = false;
 		}
 	}
 
@@ -811,10 +811,10 @@ public class ui_resultado : MonoBehaviour
 	{
 		this.btn_siguiente.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 		this.txt_siguiente.color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
-		BoxCollider component = this.btn_siguiente.GetComponent<BoxCollider>();
-		if (component)
+		BoxCollider boxCollider = this.btn_siguiente.GetComponent<BoxCollider>();
+		if (boxCollider)
 		{
-			component.enabled = true;
+			boxCollider.enabled = true;
 		}
 	}
 
