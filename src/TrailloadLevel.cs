@@ -47,8 +47,8 @@ public class TrailloadLevel : MonoBehaviour
         if (LoadMission.last_type_mission_selected == 4 && SaveLoadData.loadInt("couldplay_daily_" + previewSceneNum.ToString(), 0) != 0)
         {
             SaveLoadData.saveInt("couldplay_daily_" + previewSceneNum.ToString(), 0);
-            int partidooyMillider = SaveLoadData.loadInt("partidasjugadas_" + previewSceneNum.ToString(), 0);
-            SaveLoadData.saveInt("last_partidasjugadas_" + LoadMission.mission_map.ToString(), partidooyMillider);
+            int partidasjugadas = SaveLoadData.loadInt("partidasjugadas_" + previewSceneNum.ToString(), 0);
+            SaveLoadData.saveInt("last_partidasjugadas_" + LoadMission.mission_map.ToString(), partidasjugadas);
         }
 
         DeadHunter.MODE_LEVEL_EDITOR = false;
@@ -93,8 +93,8 @@ public class TrailloadLevel : MonoBehaviour
         if (LoadMission.last_type_mission_selected == 3 && SaveLoadData.loadInt("couldplay_daily_" + previewSceneNum.ToString(), 0) != 0)
         {
             SaveLoadData.saveInt("couldplay_daily_" + previewSceneNum.ToString(), 0);
-            int partidooyMillider = SaveLoadData.loadInt("partidasjugadas_" + previewSceneNum.ToString(), 0);
-            SaveLoadData.saveInt("last_partidasjugadas_" + LoadMission.mission_map.ToString(), partidooyMillider);
+            int partidasjugadas = SaveLoadData.loadInt("partidasjugadas_" + previewSceneNum.ToString(), 0);
+            SaveLoadData.saveInt("last_partidasjugadas_" + LoadMission.mission_map.ToString(), partidasjugadas);
         }
 
         DeadHunter.MODE_LEVEL_EDITOR = false;
@@ -134,12 +134,12 @@ public class TrailloadLevel : MonoBehaviour
             {
                 SaveMissions.checkpath();
 
-                string dir = SaveMissions.filepath + "scenes/" + region.ToString() + "/" + typemission.ToString() + "/" + manualfilename;
-                file = new System.IO.StreamReader(dir);
+                string path = SaveMissions.filepath + "scenes/" + region.ToString() + "/" + typemission.ToString() + "/" + manualfilename;
+                file = new System.IO.StreamReader(path);
             }
             else
             {
-                string manual = "scenes/" + region.ToString() + "/" + typemission.ToString() + "/mission_" + region.ToString() + "_" + typemission.ToString() + "_" + numberofmision.ToString();
+                string resourcePath = "scenes/" + region.ToString() + "/" + typemission.ToString() + "/mission_" + region.ToString() + "_" + typemission.ToString() + "_" + numberofmision.ToString();
                 if (DeadHunter.MODE_LEVEL_LOADFROMRESOURCES)
                 {
 
@@ -152,20 +152,20 @@ public class TrailloadLevel : MonoBehaviour
                     // Otherwise the resource copy is loaded.
                     if (dynAssetBundle && DeadHunter.FirstLoadFromAssetBundle)
                     {
-                        string manualAsset = "mission_" + region.ToString() + "_" + typemission.ToString() + "_" + numberofmision.ToString();
+                        string assetName = "mission_" + region.ToString() + "_" + typemission.ToString() + "_" + numberofmision.ToString();
 
-                        TextAsset asset2 = dynAssetBundle.Load(manualAsset, typeof(TextAsset)) as TextAsset;
-                        if (asset2)
+                        TextAsset cachedAsset = dynAssetBundle.Load(assetName, typeof(TextAsset)) as TextAsset;
+                        if (cachedAsset)
                         {
-                            bool checkmision = LoadMission.checkmission(asset2.text);
+                            bool checkmision = LoadMission.checkmission(cachedAsset.text);
 
                             Debug.LogWarning("carga_mision FROM CACHE, CHECKED:" + checkmision);
 
                             if (checkmision == true)
                             {
-                                Debug.Log("carga_mision, CACHE ASSET BUNDLE:" + manualAsset);
+                                Debug.Log("carga_mision, CACHE ASSET BUNDLE:" + assetName);
 
-                                asset = asset2;
+                                asset = cachedAsset;
                                 loadLocal = false;
                             }
                         }
@@ -175,17 +175,17 @@ public class TrailloadLevel : MonoBehaviour
                     if (loadLocal)
                     {
                         
-                        asset = (TextAsset)Resources.Load(manual,typeof(TextAsset));
+                        asset = (TextAsset)Resources.Load(resourcePath,typeof(TextAsset));
 
                         // Zombie multiplayer replaces the resource path with a beZombie path that
                         // ignores typemission.
                         if (DeadHunter.MODE_MULTIPLAYER && DeadHunter.MODE_MULTIPLAYER_ISZOMBIE)
                         {
-                            manual = "scenes/beZombie/" + region.ToString() + "/mission_" + numberofmision.ToString();
+                            resourcePath = "scenes/beZombie/" + region.ToString() + "/mission_" + numberofmision.ToString();
 
-                            asset = (TextAsset)Resources.Load(manual, typeof(TextAsset));
+                            asset = (TextAsset)Resources.Load(resourcePath, typeof(TextAsset));
 
-                            Debug.LogWarning("cargandomultiplayer mission:" + manual);
+                            Debug.LogWarning("cargandomultiplayer mission:" + resourcePath);
                             
                         }
                         bool checkmision = LoadMission.checkmission(asset.text);
@@ -196,7 +196,7 @@ public class TrailloadLevel : MonoBehaviour
                 }
 
                 else
-                    file = new System.IO.StreamReader(SaveMissions.filepath + manual + ".txt");
+                    file = new System.IO.StreamReader(SaveMissions.filepath + resourcePath + ".txt");
             }
             // Every field is reset before parsing, so a short file cannot leave values over from
             // the previous mission.
