@@ -188,7 +188,7 @@ public class TrailloadLevel : MonoBehaviour
                             Debug.LogWarning("cargandomultiplayer mission:" + resourcePath);
                             
                         }
-                        bool checkmision = LoadMission.checkmission(asset.text);
+                        LoadMission.checkmission(asset.text);
                     }
                     
                     System.IO.Stream stream = new System.IO.MemoryStream(asset.bytes);
@@ -488,10 +488,10 @@ public class TrailloadLevel : MonoBehaviour
                 {
                     int vueltas = PlayerPrefs.GetInt("vueltas"+LoadMission.mission_map.ToString(), 0);
                     
-					int result=1;
-					int.TryParse(LoadMission.mission_daytext,out result);
+					int day=1;
+					int.TryParse(LoadMission.mission_daytext,out day);
 					
-                    LoadMission.mission_recomended_power = LoadMission.mission_recomended_power + (0.5f * result) + 
+                    LoadMission.mission_recomended_power = LoadMission.mission_recomended_power + (0.5f * day) + 
                         (vueltas*30);
                 }
             }
