@@ -118,7 +118,7 @@ public class TrailCrossBeforeLevelCtrl : MonoBehaviour
                 misiontitle = LoadLanguage.gettext("SUPERZOMBIE'S DAY") +": "+ZombiesNames.NombreDelZombie(LoadMission.mission_id_superzombie);
                 // A superzombie id of 0 gives an empty objective, while the title still appends
                 // that zombie's name.
-                killobjetive = LoadMission.mission_id_superzombie == 0 ? string.Empty :killobjetive=LoadLanguage.gettext("misiontext1");
+                killobjetive = LoadMission.mission_id_superzombie == 0 ? string.Empty :LoadLanguage.gettext("misiontext1");
 
                 break;
         }
