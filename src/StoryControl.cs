@@ -697,22 +697,22 @@ public class StoryControl : MonoBehaviour
         if (LoadMission.last_type_mission_selected == 4 && SaveLoadData.loadInt("couldplay_daily_" + previewSceneNum, 0) != 0)
         {
             SaveLoadData.saveInt("couldplay_daily_" + previewSceneNum, 0, false);
-            int num = SaveLoadData.loadInt("partidasjugadas_" + previewSceneNum, 0);
-            SaveLoadData.saveInt("last_partidasjugadas_" + LoadMission.mission_map, num, false);
+            int partidasjugadas = SaveLoadData.loadInt("partidasjugadas_" + previewSceneNum, 0);
+            SaveLoadData.saveInt("last_partidasjugadas_" + LoadMission.mission_map, partidasjugadas, false);
         }
         DeadHunter.MODE_LEVEL_EDITOR = false;
         DeadHunter.is_ui_window_opened = true;
-        int num2 = PlayerPrefs.GetInt("clics", 0);
-        PlayerPrefs.SetInt("clics", num2 + 1);
+        int clics = PlayerPrefs.GetInt("clics", 0);
+        PlayerPrefs.SetInt("clics", clics + 1);
         DeadHunter.partidasjugadas++;
         load_game_scene();    //进游戏
     }
 
     private void load_game_scene()
     {
-        string text = "room5";
+        string scenename = "room5";
  
-        Application.LoadLevel(text);
+        Application.LoadLevel(scenename);
     }
 
     public static void carga_mision(string manualfilename, int region, int typemission, int numberofmision)
