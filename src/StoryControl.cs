@@ -905,12 +905,12 @@ public class StoryControl : MonoBehaviour
                             {
                                 if (DeadHunter.MODE_EXTREME && LoadMission.mission_type == 1 && !DeadHunter.MODE_TEST_LOCALMISSION && !DeadHunter.MODE_LEVEL_LOCAL_EDITOR)
                                 {
-                                    LoadMission.mission_reward = Mathf.CeilToInt((float)LoadMission.mission_reward * 0.5f);
+                                    LoadMission.mission_reward = Mathf.CeilToInt(LoadMission.mission_reward * 0.5f);
                                 }
                             }
                             else if (DeadHunter.MODE_EXTREMEv2 && LoadMission.mission_type == 1 && !DeadHunter.MODE_TEST_LOCALMISSION && !DeadHunter.MODE_LEVEL_LOCAL_EDITOR)
                             {
-                                LoadMission.mission_reward = Mathf.CeilToInt((float)LoadMission.mission_reward * 0.5f);
+                                LoadMission.mission_reward = Mathf.CeilToInt(LoadMission.mission_reward * 0.5f);
                             }
                             LoadMission.mission_recomended_power = float.Parse(fields[9]);
                             LoadMission.mission_recomended_stability = float.Parse(fields[11]);
@@ -1071,7 +1071,7 @@ public class StoryControl : MonoBehaviour
                     // the laps term adds power. Example: day "3" and 2 laps add 1.5 + 60 = 61.5 to
                     // the recommended power.
                     int.TryParse(LoadMission.mission_daytext, out day);
-                    LoadMission.mission_recomended_power = LoadMission.mission_recomended_power + 0.5f * day + (float)(laps * 30);
+                    LoadMission.mission_recomended_power = LoadMission.mission_recomended_power + 0.5f * day + laps * 30;
                 }
             }
             finally
