@@ -123,18 +123,18 @@ public class StoryControl : MonoBehaviour
 
     #endregion
 
-    private Timer J_timer = new Timer();
-    private Timer K_timer = new Timer();
-    private Timer L_timer = new Timer();
-    private Timer M_timer = new Timer();
-    private Timer N_timer = new Timer();
-    private Timer O_timer = new Timer();
-    private Timer P_timer = new Timer();
-    private Timer Q_timer = new Timer();
-    private Timer I_timer = new Timer();
-    private Timer S_timer = new Timer();
-    private Timer T_timer = new Timer();
-    private Timer U_timer = new Timer();
+    private Timer tip0Timer = new Timer();
+    private Timer tip1Timer = new Timer();
+    private Timer tip2Timer = new Timer();
+    private Timer tip3Timer = new Timer();
+    private Timer startBtnTimer = new Timer();
+    private Timer loginTimer = new Timer();
+    private Timer story0Timer = new Timer();
+    private Timer story1Timer = new Timer();
+    private Timer story2Timer = new Timer();
+    private Timer story3Timer = new Timer();
+    private Timer story4Timer = new Timer();
+    private Timer story5Timer = new Timer();
     private Timer AvatarTimer = new Timer();
 
     [Header("关卡配置文件ID")]
@@ -335,7 +335,7 @@ public class StoryControl : MonoBehaviour
         if (data != null)
         {
             SimulateLoad(data);
-            J_timer.Start();
+            tip0Timer.Start();
         }
     }
 
@@ -363,7 +363,7 @@ public class StoryControl : MonoBehaviour
                 {
                     _curTipIndex++;
                     // Tips are exhausted, so the bar and its texts are hidden and the start button
-                    // is shown. M_timer is ended whatever tip count was set.
+                    // is shown. tip3Timer is ended whatever tip count was set.
                     if (_curTipIndex >= loadingTips.Count)
                     {
                         startBtn.SetActive(true);
@@ -372,8 +372,8 @@ public class StoryControl : MonoBehaviour
                         loadingTips_Text.gameObject.SetActive(false);
                         loadingProcessNum_Text.gameObject.SetActive(false);
                         loadingRes_Text.gameObject.SetActive(false);
-                        M_timer.End();
-                        N_timer.Start();
+                        tip3Timer.End();
+                        startBtnTimer.Start();
                     }
                     else
                     {
@@ -391,16 +391,16 @@ public class StoryControl : MonoBehaviour
                             switch (_curTipIndex)
                             {
                                 case 1:
-                                    J_timer.End();
-                                    K_timer.Start();
+                                    tip0Timer.End();
+                                    tip1Timer.Start();
                                     break;
                                 case 2:
-                                    K_timer.End();
-                                    L_timer.Start();
+                                    tip1Timer.End();
+                                    tip2Timer.Start();
                                     break;
                                 case 3:
-                                    L_timer.End();
-                                    M_timer.Start();
+                                    tip2Timer.End();
+                                    tip3Timer.Start();
                                     break;
                             }
                         }
@@ -439,8 +439,8 @@ public class StoryControl : MonoBehaviour
                         loadingTips_Text.gameObject.SetActive(false);
                         loadingProcessNum_Text.gameObject.SetActive(false);
                         loadingRes_Text.gameObject.SetActive(false);
-                        M_timer.End();
-                        N_timer.Start();
+                        tip3Timer.End();
+                        startBtnTimer.Start();
                     }
                     else
                     {
@@ -454,16 +454,16 @@ public class StoryControl : MonoBehaviour
                             switch (_curTipIndex)
                             {
                                 case 1:
-                                    J_timer.End();
-                                    K_timer.Start();
+                                    tip0Timer.End();
+                                    tip1Timer.Start();
                                     break;
                                 case 2:
-                                    K_timer.End();
-                                    L_timer.Start();
+                                    tip1Timer.End();
+                                    tip2Timer.Start();
                                     break;
                                 case 3:
-                                    L_timer.End();
-                                    M_timer.Start();
+                                    tip2Timer.End();
+                                    tip3Timer.Start();
                                     break;
                             }
                         }
@@ -483,7 +483,7 @@ public class StoryControl : MonoBehaviour
         loadingTipsObj.SetActive(false);
         loadToStoryObj.SetActive(true);
 
-        N_timer.End();
+        startBtnTimer.End();
     }
     /// <summary>
     /// Delay
@@ -506,7 +506,7 @@ public class StoryControl : MonoBehaviour
 
         popup.transform.DOMoveY(0, popupUpTime);
 
-        O_timer.Start();
+        loginTimer.Start();
     }
 
     /// <summary>
@@ -521,7 +521,7 @@ public class StoryControl : MonoBehaviour
 
         ShowStory(_curStoryIndex);
         StartCoroutine(StoryBtnDelay());
-        P_timer.Start();
+        story0Timer.Start();
     }
 
     public void ClickToggle()
@@ -542,7 +542,7 @@ public class StoryControl : MonoBehaviour
 
             StartCoroutine(DelayShowStory());
 
-            O_timer.End();
+            loginTimer.End();
         }
         else
         {
@@ -582,28 +582,28 @@ public class StoryControl : MonoBehaviour
         switch (_curStoryIndex)
         {
             case 0:
-                P_timer.End();
-                Q_timer.Start();
+                story0Timer.End();
+                story1Timer.Start();
                 break;
             case 1:
-                Q_timer.End();
-                I_timer.Start();
+                story1Timer.End();
+                story2Timer.Start();
                 break;
             case 2:
-                I_timer.End();
-                S_timer.Start();
+                story2Timer.End();
+                story3Timer.Start();
                 break;
 
             case 3:
-                S_timer.End();
-                T_timer.Start();
+                story3Timer.End();
+                story4Timer.Start();
                 break;
             case 4:
-                T_timer.End();
-                U_timer.Start();
+                story4Timer.End();
+                story5Timer.Start();
                 break;
             case 5:
-                U_timer.End();
+                story5Timer.End();
                 break;
         }
 
