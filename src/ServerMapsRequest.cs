@@ -12,8 +12,8 @@ public class ServerMapsRequest : MonoBehaviour {
 
 	public void play_external_mission () {
 		SaveMissions.checkpath();
-		string text = File.ReadAllText(SaveMissions.filepath + "myLocalScenes/" + local_mapainfo_selected.path + ".txt");
-		if(!LoadMission.checkmission(text)){
+		string missionText = File.ReadAllText(SaveMissions.filepath + "myLocalScenes/" + local_mapainfo_selected.path + ".txt");
+		if(!LoadMission.checkmission(missionText)){
 			Debug.Log("error al cargar la mission " + local_mapainfo_selected.path);
 			return;
 		}
@@ -22,7 +22,7 @@ public class ServerMapsRequest : MonoBehaviour {
 		DeadHunter.MODE_TEST_LOCALMISSION = true;
 		LoadMission.localfilename = local_mapainfo_selected.path;
 		LoadMission.mission_description = local_mapainfo_selected.description;
-		LoadMission.scenename = text.Split('\n')[1].Split(';')[9].Trim();
+		LoadMission.scenename = missionText.Split('\n')[1].Split(';')[9].Trim();
 		DeadHunter.is_ui_window_opened = false;
 		Debug.Log("play external mission " + local_mapainfo_selected.path + " in " + LoadMission.scenename);
 		Application.LoadLevel(LoadMission.scenename);
