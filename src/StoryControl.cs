@@ -873,12 +873,11 @@ public class StoryControl : MonoBehaviour
             LoadMission.temporal_level_stability_arma_cedida = 0;
             LoadMission.temporal_level_zoom_arma_cedida = 0;
             bool extremeMode = false;
-            StreamReader reader = streamReader;
             try
             {
                 int lineIndex = 0;
                 string line;
-                while ((line = reader.ReadLine()) != null)
+                while ((line = streamReader.ReadLine()) != null)
                 {
                     // Fields are split on ';'. Values are read from fixed positions, mostly odd
                     // indices, so the even fields between them are skipped.
@@ -1076,9 +1075,9 @@ public class StoryControl : MonoBehaviour
             }
             finally
             {
-                if (reader != null)
+                if (streamReader != null)
                 {
-                    reader.Dispose();
+                    streamReader.Dispose();
                 }
             }
             // The reader was already disposed in finally, and closing it a second time does not
