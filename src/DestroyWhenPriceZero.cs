@@ -11,10 +11,10 @@ public class DestroyWhenPriceZero : MonoBehaviour {
     void OnEnable() 
     {
         // After 0.1 s an empty price text destroys StorePackObj, not just this label.
-        Invoke("hideObjWhenNoPirce",0.1f);
+        Invoke("destroyPackWhenNoPrice",0.1f);
     }
 
-    void hideObjWhenNoPirce() 
+    void destroyPackWhenNoPrice() 
     {
         if (gameObject.GetComponent<tk2dTextMesh>().text == string.Empty)
             Destroy(StorePackObj);
